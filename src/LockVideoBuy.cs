@@ -1,0 +1,33 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class LockVideoBuy : MonoBehaviour {
+
+    public static LockVideoBuy Instance;
+
+    private void Awake()
+    {
+        Instance = this;
+    }
+
+    float Kuan;
+    float Space;
+
+    private void Start()
+    {
+        Kuan = transform.GetComponent<GridLayoutGroup>().cellSize.y;
+        Space = transform.GetComponent<GridLayoutGroup>().spacing.y;
+
+    }
+
+    public void Lock()
+    {
+        if(GameData.Instance.CarMaxLv >=15)
+        {
+            // Scrolls so row CarMaxLv - 9 is at the top, e.g. level 15 with cell 100 and spacing
+            // 10 gives 6 * 110 = 660.
+            transform.localPosition = new Vector3(transform.localPosition.x,( GameData.Instance.CarMaxLv-7-2)* (Kuan+Space));
+        }
+    }
+}
