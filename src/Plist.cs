@@ -1,6 +1,6 @@
 public enum PlatformType
 {
-    Pc,
+    PC,
     Mob
 }
 

@@ -306,7 +306,7 @@ public class StartUI : MonoBehaviour {
     public void OnBackMainClick()
     {
         AudioController.Instance.playAudioClick(2);
-        PlayerPrefs.SetFloat("NowMoney", GameData.Instance.MyMoney);
+        PlayerPrefs.SetFloat("NowMoney", (float)GameData.Instance.MyMoney);
         System.GC.Collect();
         Resources.UnloadUnusedAssets();
         SceneManager.LoadScene("MainScene");

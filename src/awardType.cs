@@ -1,0 +1,8 @@
+/// <summary>
+/// What the airdrop flyer gives (Award).
+/// </summary>
+public enum awardType
+{
+    FourCar,
+    AddMoneySpeed
+}
