@@ -1,7 +1,10 @@
+using System.IO;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
 {
+    /// <summary>Rules the jobs rest on, through the game's own code.</summary>
     public class RulesTests
     {
         [Theory]
@@ -10,5 +13,46 @@ namespace Tests
         [InlineData(2 * 1024 * 1024, "2.00M")]
         [InlineData(3.0 * 1024 * 1024 * 1024, "3.00B")]
         public void MoneyIsShownIn1024Steps(double amount, string shown) => Assert.Equal(shown, Store.GetFileSize(amount));
+
+        [Theory]
+        [InlineData(1, 17f)]
+        [InlineData(15, 17f)]
+        [InlineData(16, 17.02f)]
+        [InlineData(100, 18.7f)]
+        [InlineData(101, 18.118f)]
+        [InlineData(500, 22f)]
+        public void RaceSpeedRisesAfterLevel15UpTo22(int level, float speed)
+        {
+            var controller = new GameController();
+            var car = new PlayerMove();
+            controller.GetCarSpeed(car, level);
+            Assert.Equal(speed, car.CarSpeed, 3);
+            Assert.Equal(car.CarSpeed, controller.NowCarSpeed);
+        }
+
+        [Fact]
+        public void ClaimedTasksAreReadFromTheSavedList()
+        {
+            Host.Reset(Path.Combine(Path.GetTempPath(), "game-tests", System.Guid.NewGuid().ToString("N")));
+            var tasks = new TaskManager();
+            Assert.False(tasks.IsFinishTask(0));
+            PlayerPrefs.SetString("TaskFinish", "0/2/");
+            Assert.True(tasks.IsFinishTask(0));
+            Assert.False(tasks.IsFinishTask(1));
+            Assert.True(tasks.IsFinishTask(2));
+        }
+
+        [Fact]
+        public void TablesLoadIntoTheLookups()
+        {
+            new Session().ToMain();
+            Assert.Equal(30, GameData.Instance.Allcar.Count);
+            Assert.Equal(30, GameData.Instance.AllCarName.Count);
+            Assert.Equal(6, GameData.Instance.ZhuanPan.Count);
+            Assert.Equal(30, Store.Instance.ShopDic.Count);
+            Assert.Equal(30, Store.Instance.DropDic.Count);
+            Assert.True(Store.Instance.GetShezhi(4) >= Store.Instance.ShopDic[1].shopbuy);
+            Assert.True(Store.Instance.ShopDic[2].shopbuy > Store.Instance.ShopDic[1].shopbuy);
+        }
     }
 }

@@ -240,13 +240,20 @@ namespace UnityEngine
         {
             var data = new PointerEventData { position = Camera.WorldToScreen(go.transform.position), pointerDrag = go };
             Input.pos = data.position;
-            foreach (var h in go.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(data);
+            Guard(go.GetComponents<IBeginDragHandler>(), h => h.OnBeginDrag(data));
             data.delta = new Vector2(dx, dy);
             data.position = dropOn ? Camera.WorldToScreen(dropOn.transform.position) : data.position + data.delta;
             Input.pos = data.position;
-            foreach (var h in go.GetComponents<IDragHandler>()) h.OnDrag(data);
+            Guard(go.GetComponents<IDragHandler>(), h => h.OnDrag(data));
             data.pointerEnter = dropOn;
-            foreach (var h in go.GetComponents<IEndDragHandler>()) h.OnEndDrag(data);
+            Guard(go.GetComponents<IEndDragHandler>(), h => h.OnEndDrag(data));
+        }
+
+        static void Guard<T>(T[] handlers, Action<T> call)
+        {
+            foreach (var h in handlers)
+                try { call(h); }
+                catch (Exception e) { Engine.Log("Exception in " + h.GetType().Name + ": " + e); }
         }
 
         /// <summary>A drag of one object onto another: the drop sees the target under the finger.</summary>
