@@ -24,8 +24,6 @@ namespace Example
             var first = Obj("FirstLogin").AddComponent<FirstLogin>();
             var tasks = Obj("TaskManager").AddComponent<TaskManager>();
             var effects = Obj("SpawnEffects").AddComponent<SpawnEffects>();
-            var audio = Obj("AudioController").AddComponent<AudioSource>();
-            audio.gameObject.AddComponent<AudioController>().audioClip = Enumerable.Range(0, 14).Select(i => Clip("sound" + i, 1)).ToArray();
 
             var camera = Obj("Main Camera", null, 0, 1, -10).AddComponent<Camera>();
             camera.tag = "MainCamera";

@@ -32,7 +32,10 @@ namespace Example
             var progress = Label(canvas, "Progress", "0 %", 0, -660);
             var press = Img(canvas, "PressAnyKey", "press_any_key", 0, -760, 600, 80, false);
             progress.gameObject.AddComponent<JinDuTiao>().IndexImage = press.gameObject;
+            // The sounds live on with GameData, which mutes them at its start when the player turned them off.
             var data = Obj("GameData").AddComponent<GameData>();
+            data.gameObject.AddComponent<AudioSource>();
+            data.gameObject.AddComponent<AudioController>().audioClip = Enumerable.Range(0, 14).Select(i => Clip("sound" + i, 1)).ToArray();
             data.image = Prefab("Prefabs/UI/CarTile");
             data.sprite = Sprite("1");
             Obj("UnityUseSDK").AddComponent<UnityUseSDK>();

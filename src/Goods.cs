@@ -53,10 +53,10 @@ public class Goods : MonoBehaviour
     {
        ShowFastBuy();
        
-       if (UIManager.Instance.IsClick)
+       if (UIManager.Instance.IsClick && (gameObject.name == "FastbuyBtn" || gameObject == obj))
        {
-           // A free upgrade panel closed since the last frame; every Goods instance sees the flag
-           // but the first to run clears it.
+           // A free upgrade panel closed since the last frame; the button it was opened from (the
+           // fast buy, or the shop row in obj) builds the car and clears the flag.
            StartCoroutine("IsCanFreeUp");
 
            UIManager.Instance.IsClick = false;
@@ -193,9 +193,6 @@ public class Goods : MonoBehaviour
                             Mathf.Pow(Store.Instance.BuyCoefficient, consize).ToString("f1"));
                         double zong = 0.0;
                         zong               =  Mathf.Round((float) modle.shopbuy * coeff);
-                        // Money is taken here when the upgrade panel opens, and InitCarPictShop
-                        // takes it again when IsCanFreeUp runs after the panel.
-                        GameData.Instance.MyMoney -= zong;
                         Sprite Sp  = Resources.Load<Sprite>("UI/"+bestLv);
                         Sprite Sp1 = Resources.Load<Sprite>("UI/"+(bestLv+freeLv));
                         oldcarTran.GetComponent<Image>().sprite = Sp;

@@ -16,9 +16,15 @@ namespace Tests
         public readonly string Save;
         public string Output = "";
 
-        public Session(string save = null)
+        /// <summary>Starts the game; prefs are what the phone holds before the start ("i:4", "f:1.5", "s:text").</summary>
+        public Session(string save = null, params (string key, string value)[] prefs)
         {
             Save = save ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+            if (prefs.Length > 0)
+            {
+                Directory.CreateDirectory(Save);
+                File.WriteAllText(Path.Combine(Save, "PlayerPrefs.json"), System.Text.Json.JsonSerializer.Serialize(prefs.ToDictionary(p => p.key, p => p.value)));
+            }
             Player = new Player(Save);
         }
 
