@@ -22,8 +22,12 @@ namespace Tests
             Save = save ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
             if (prefs.Length > 0)
             {
+                if (!File.Exists(Path.Combine(Save, "Game.txt"))) Save = save = Board(0, 1, 0);
                 Directory.CreateDirectory(Save);
-                File.WriteAllText(Path.Combine(Save, "PlayerPrefs.json"), System.Text.Json.JsonSerializer.Serialize(prefs.ToDictionary(p => p.key, p => p.value)));
+                var file = Path.Combine(Save, "PlayerPrefs.json");
+                var held = File.Exists(file) ? System.Text.Json.JsonSerializer.Deserialize<System.Collections.Generic.Dictionary<string, string>>(File.ReadAllText(file)) : new();
+                foreach (var (key, value) in prefs) held[key] = value;
+                File.WriteAllText(file, System.Text.Json.JsonSerializer.Serialize(held));
             }
             Player = new Player(Save);
         }
@@ -37,11 +41,49 @@ namespace Tests
         }
 
         /// <summary>From the loading screen into MainScene, as a player does.</summary>
-        public Session ToMain() { Run("frames 640", "key Space", "frames 2"); Assert.Equal("MainScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name); return this; }
+        public Session ToMain(bool keepOffline = false)
+        {
+            Run("frames 640", "key Space", "frames 2");
+            Assert.Equal("MainScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            if (!keepOffline && Shown("Canvas/OffLinePanel")) Run("click Canvas/OffLinePanel/Frame/TakeBtn");
+            return this;
+        }
+
+        /// <summary>What a returning player's phone holds: started before today, today's counters.</summary>
+        public static (string, string)[] Returning(params (string, string)[] more) => new[]
+        {
+            ("First", "i:10"), ("Today", "i:" + DateTime.Now.Day), ("LastTime", "s:" + DateTime.Now), ("SingIntime", "s:" + DateTime.Now),
+            ("bestLv", "i:1"), ("ChoseCarLv", "i:1"), ("FreeCount", "f:3"), ("TaskFinish", "s:"), ("CarMaxLv", "i:1"), ("CarPortCount", "i:3"),
+        }.Where(p => !more.Any(m => m.Item1 == p.Item1)).Concat(more).ToArray();
+
+        /// <summary>A saved board (Game.txt): cars by level and slot name, diamonds, player level and XP.</summary>
+        public static string Board(int diamonds, int level, double xp, params (int lv, string cell)[] cars) => Board(0, diamonds, level, xp, cars);
+
+        public static string Board(double income, int diamonds, int level, double xp, params (int lv, string cell)[] cars)
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "Game.txt"), "{\"SaveData\":[{\"miaochan\":" + income.ToString("0.0###", System.Globalization.CultureInfo.InvariantCulture) + ",\"zhuanshi\":" + diamonds + ",\"dengji\":" + level
+                + ",\"jingyan\":" + xp.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",\"cars\":["
+                + string.Join(",", cars.Select(c => "{\"carLv\":" + c.lv + ",\"posParent\":\"" + c.cell + "\"}")) + "]}]}");
+            return dir;
+        }
+
+        /// <summary>The level of the car in a slot, 0 for none (a box counts as none).</summary>
+        public static int Car(string cell)
+        {
+            var t = Host.Find("Canvas/CompoundPanel/" + cell).transform;
+            return t.childCount == 0 || !t.GetChild(0).CompareTag("item") ? 0 : int.Parse(t.GetChild(0).GetChild(0).GetChild(0).GetComponent<UnityEngine.UI.Text>().text);
+        }
+
+        /// <summary>The slots holding something, by name.</summary>
+        public static string[] Taken() => Store.Instance.carss.Where(c => c.transform.childCount > 0).Select(c => c.name).ToArray();
+
+        public static bool Shown(string path) => Host.Find(path).activeInHierarchy;
 
         public static GameObject At(string path) => Host.Find(path);
         public static T At<T>(string path) => Host.Find(path).GetComponent<T>();
 
-        public void NoExceptions() => Assert.DoesNotContain(Host.Logs, l => l.StartsWith("Exception"));
+        public void NoExceptions() => Assert.False(Host.Logs.Any(l => l.StartsWith("Exception")), string.Join("\n", Host.Logs));
     }
 }
