@@ -77,7 +77,7 @@ namespace Example
             buy.interactable = false;
             buy.transform.localPosition = new Vector3(250, 0, 0);
             Label(buy.transform, "Price", "");
-            Img(buy.transform, "Icon", "coin", -60, 0, 40, 40);
+            Img(buy.transform, "Icon", "price_icon", -60, 0, 40, 40);
             Img(buy.transform, "Lock", "lock", 0, 0, 200, 100);
             return g;
         }

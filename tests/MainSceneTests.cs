@@ -175,7 +175,7 @@ namespace Tests
         }
 
         /// <summary>Seeds Random so that the coin buy about to be tapped rolls the free upgrade.</summary>
-        static void RollUpgrade()
+        internal static void RollUpgrade()
         {
             int empty = Store.Instance.carss.Count(c => c.transform.childCount == 0);
             int seed = Enumerable.Range(0, 10000).First(x => { UnityEngine.Random.InitState(x); UnityEngine.Random.Range(0, empty); return UnityEngine.Random.Range(0, 100) < 10; });

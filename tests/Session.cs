@@ -40,6 +40,9 @@ namespace Tests
             return said;
         }
 
+        /// <summary>Runs typed commands and goes on with the session.</summary>
+        public Session Go(params string[] lines) { Run(lines); return this; }
+
         /// <summary>From the loading screen into MainScene, as a player does.</summary>
         public Session ToMain(bool keepOffline = false)
         {
