@@ -1,6 +1,7 @@
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Tests.Session;
 
 namespace Tests
 {
@@ -53,6 +54,39 @@ namespace Tests
             Assert.Equal(30, Store.Instance.DropDic.Count);
             Assert.True(Store.Instance.GetShezhi(4) >= Store.Instance.ShopDic[1].shopbuy);
             Assert.True(Store.Instance.ShopDic[2].shopbuy > Store.Instance.ShopDic[1].shopbuy);
+        }
+    
+        [Theory]
+        [InlineData(2, 3)]
+        [InlineData(5, 6)]
+        [InlineData(11, 12)]
+        [InlineData(20, 12)]
+        public void SlotsOpenByTheTopLevel(int top, int slots)
+        {
+            new Session(null, Returning(("CarMaxLv", "i:" + top), ("CarPortCount", "i:" + slots))).ToMain();
+            Assert.Equal(slots, Store.Instance.carss.Count);
+            Assert.All(Store.Instance.carspos, c => Assert.Equal(Store.Instance.carss.Contains(c), c.activeSelf));
+        }
+
+        [Theory]
+        [InlineData(5, "Count1", 1)]
+        [InlineData(8, "Count0", 1)]
+        [InlineData(8, "Count1", 2)]
+        [InlineData(12, "Count0", 3)]
+        [InlineData(12, "Count3", 4)]
+        public void FastBuyTakesTheQuickestPayback(int top, string bought, int best)
+        {
+            new Session(null, Returning(("CarMaxLv", "i:" + top), ("CarPortCount", "i:12"), (bought, "i:6"))).ToMain();
+            Assert.Equal(best, PlayerPrefs.GetInt("bestLv"));
+        }
+
+        [Theory]
+        [InlineData(10, 1)]
+        [InlineData(11, 2)]
+        public void PricesGrowFasterAfterPlayerLevel10(int level, int row)
+        {
+            new Session(Board(0, level, 0), Returning()).ToMain();
+            Assert.Equal((float)InitData.shezhi.shezhibiao[row].setvalue, Store.Instance.BuyCoefficient);
         }
     }
 }
