@@ -86,6 +86,7 @@ namespace Example
         {
             var g = Img(null, "Toast", "toast", 0, 0, 600, 100).gameObject;
             Label(g.transform, "Text");
+            g.AddComponent<UIDepth>().order = 10;
             return g;
         }
 

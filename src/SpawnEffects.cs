@@ -44,14 +44,14 @@ public class SpawnEffects : MonoBehaviour
                 StopGold();
                 IsDownGold = false;
                 dowmTime = 0;
+                Point = 20;
             }
         }
     }
 
     /// <summary>
     /// Calling again while coins are already falling adds 20 seconds to the stop point instead of
-    /// starting a second repeat. Point is never reset, so after the first run each later run lasts
-    /// at least 40 seconds.
+    /// starting a second repeat; the stop point goes back to 20 seconds when the rain ends.
     /// </summary>
     public void SpawnManyGold()
     {

@@ -17,11 +17,11 @@ public class StartUIMove : MonoBehaviour {
 	void Update () {
 
 		transform.Translate(Vector3.left*speed*Time.deltaTime);
-		// anchorPos is only read at Start and never put back on the RectTransform, so this reset
-		// does not move the element.
+		anchorPos = transform.GetComponent<RectTransform>().anchoredPosition;
+		// Past the left edge the element wraps round to the right.
 		if(anchorPos.x<-725){
 			anchorPos = new Vector3(674,anchorPos.y);
-            
+			transform.GetComponent<RectTransform>().anchoredPosition = anchorPos;
         }
 	}
 	
