@@ -30,7 +30,8 @@ namespace Example
             ui.MainCamera = camera;
             var stand = Obj("ZhanTai", null, 0, 0, 5);
             stand.AddComponent<ExhibitionStand>();
-            stand.AddComponent<UIDepth>().isUI = false;
+            var depth = stand.AddComponent<UIDepth>();
+            (depth.isUI, depth.order) = (false, 1);
             var standBase = Obj("Base", stand.transform);
             standBase.AddComponent<MeshRenderer>().sharedMaterial = new Material("stand");
             standBase.AddComponent<NewBehaviourScript>();
