@@ -131,10 +131,11 @@ public class GameController : MonoBehaviour
         // Movement stays off until something else enables it.
         moveChild.enabled = false;
         moveChild.Index = carmodel.level;
-        // A saved "speed" overrides the per-level speed, and NowCarSpeed is then left unchanged.
+        // A saved "speed" overrides the per-level speed.
         if (PlayerPrefs.HasKey("speed"))
         {
             moveChild.CarSpeed = PlayerPrefs.GetFloat("speed");
+            NowCarSpeed = moveChild.CarSpeed;
         }
         else
         {

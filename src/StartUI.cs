@@ -344,6 +344,7 @@ public class StartUI : MonoBehaviour {
     {
         reLivePanel.SetActive(false);
         reLive_Time = 3;
+        reLiveTimeSprite.sprite = sprites[2];
     }
     /// <summary>
     /// 展示UI
