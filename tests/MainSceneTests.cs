@@ -397,11 +397,13 @@ namespace Tests
         public void J19_TheBoardAndCountersSurviveARestart()
         {
             var s = new Session(Board(7, 2, 10, (3, "Cell2"), (1, "Cell4")), Returning(("CarMaxLv", "i:3"), ("CarPortCount", "i:4"), ("NowMoney", "f:500"))).ToMain();
+            s.Run("drop Canvas/CompoundPanel/Cell4/0 Canvas/CompoundPanel/Cell1", "frames 1");
+            Host.Focus(false);
+            Assert.Contains("\"posParent\":\"Cell1\"", File.ReadAllText(Path.Combine(s.Save, "Game.txt")));
             s.Run("frames 120", "quit");
             double money = GameData.Instance.MyMoney;
-            Assert.Contains("\"posParent\":\"Cell2\"", File.ReadAllText(Path.Combine(s.Save, "Game.txt")));
             new Session(s.Save).ToMain();
-            Assert.Equal((3, 1), (Car("Cell2"), Car("Cell4")));
+            Assert.Equal((3, 1, 0), (Car("Cell2"), Car("Cell1"), Car("Cell4")));
             Assert.Equal((7, 2, 10d), (GameData.Instance.DiamondCount, GameData.Instance.MyLv, GameData.Instance.NowXP));
             Assert.Equal(money, GameData.Instance.MyMoney, 0);
         }
