@@ -271,7 +271,9 @@ namespace Example
                 // Sunshine in front of the camera once the race is won, drawn over the world.
                 case "Sun_effect":
                     var sun = Make.Effect(name, null, 5, true);
-                    Obj("Glow", sun.transform).AddComponent<MeshRenderer>().sharedMaterial = new Material("sun");
+                    var glow = Obj("Glow", sun.transform, 0.5f, 0, 0);
+                    glow.AddComponent<MeshRenderer>().sharedMaterial = new Material("sun");
+                    glow.AddComponent<CFX_Demo_RotateCamera>().rotationCenter = sun.transform;   // the glow circles the sun
                     var depth = sun.gameObject.AddComponent<UIDepth>();
                     depth.isUI = false;
                     depth.order = 10;

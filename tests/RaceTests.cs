@@ -159,6 +159,10 @@ namespace Tests
             Assert.True(Car.GetChild(0).GetComponent<Animator>().GetBool("IsWin"));
             Assert.Equal(5, PlayerPrefs.GetInt("GuanQia"));
             Assert.False(At("Main Camera").transform.GetChild(0).gameObject.activeSelf);
+            var glow = At("Main Camera/Sun_effect(Clone)/Glow").transform;
+            var glowAt = glow.localPosition;
+            s.Run("frames 10");
+            Assert.NotEqual(glowAt, glow.localPosition);
             Assert.False(Shown("Canvas/BanancePanel"));
             s.Run("frames 420");
             Assert.Contains("Canvas/BanancePanel/Count: X4", s.Run("screen"));

@@ -308,7 +308,7 @@ namespace UnityEngine
                 mb.routines.RemoveAll(c => c.done);
             }
             Phase("LateUpdate");
-            foreach (var d in doomed.Where(d => Time.time >= d.at || d.at - Time.time > 1e6).ToList()) { doomed.Remove(d); DestroyNow(d.obj); }
+            foreach (var d in doomed.Where(d => Time.time >= d.at).ToList()) { doomed.Remove(d); DestroyNow(d.obj); }
             SceneManager.EndOfFrame();
             Input.EndFrame();
         }

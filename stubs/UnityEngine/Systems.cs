@@ -202,6 +202,7 @@ namespace UnityEngine
             AndroidJavaObject.watched = false;
             Time.timeScale = 1; Time.time = 0; Time.deltaTime = 0; Time.frameCount = 0;
             Physics.gravity = new Vector3(0, -9.81f, 0);
+            Physics.Reset();
             Application.quitting = false;
             Application.persistentDataPath = persistentDataPath;
             Application.dataPath = Path.Combine(persistentDataPath, "Assets");
