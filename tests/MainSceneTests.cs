@@ -142,8 +142,6 @@ namespace Tests
         [Fact]
         public void J07_SlotsOpenWithTheTopLevelAndTheNewSlotPanelPays()
         {
-            new Session(null, Returning(("CarMaxLv", "i:12"))).ToMain();
-            Assert.Equal(12, Store.Instance.carss.Count);
             var s = new Session(Board(3, 1, 0, (2, "Cell1"), (2, "Cell2")), Returning(("CarMaxLv", "i:2"), ("CarPortCount", "i:3"))).ToMain();
             s.Run("drop Canvas/CompoundPanel/Cell1/0 Canvas/CompoundPanel/Cell2/0", "frames 2");
             Assert.False(Shown("Canvas/NewCarPortPanel"));

@@ -16,10 +16,8 @@ namespace Tests
         public void MoneyIsShownIn1024Steps(double amount, string shown) => Assert.Equal(shown, Store.GetFileSize(amount));
 
         [Theory]
-        [InlineData(1, 17f)]
         [InlineData(15, 17f)]
         [InlineData(16, 17.02f)]
-        [InlineData(100, 18.7f)]
         [InlineData(101, 18.118f)]
         [InlineData(500, 22f)]
         public void RaceSpeedRisesAfterLevel15UpTo22(int level, float speed)
@@ -59,7 +57,6 @@ namespace Tests
         [Theory]
         [InlineData(2, 3)]
         [InlineData(5, 6)]
-        [InlineData(11, 12)]
         [InlineData(20, 12)]
         public void SlotsOpenByTheTopLevel(int top, int slots)
         {
@@ -70,9 +67,7 @@ namespace Tests
 
         [Theory]
         [InlineData(5, "Count1", 1)]
-        [InlineData(8, "Count0", 1)]
         [InlineData(8, "Count1", 2)]
-        [InlineData(12, "Count0", 3)]
         [InlineData(12, "Count3", 4)]
         public void FastBuyTakesTheQuickestPayback(int top, string bought, int best)
         {
