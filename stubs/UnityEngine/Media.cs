@@ -139,7 +139,6 @@ namespace UnityEngine
 
     public sealed class CanvasGroup : Component
     {
-        public float alpha = 1;
         public bool interactable = true, blocksRaycasts = true;
     }
 

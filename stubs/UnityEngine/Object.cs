@@ -80,7 +80,6 @@ namespace UnityEngine
 
         public static GameObject Find(string name) => Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.SceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
-        public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
     }
 
     public class Component : Object
@@ -96,7 +95,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() => _go.GetComponents<T>();
         public T GetComponentInChildren<T>() => _go.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _go.GetComponentsInChildren<T>(includeInactive);
-        public void SendMessage(string method, object value = null) => _go.SendMessage(method, value);
         internal virtual void Awake() { }
         internal virtual void Enabled() { }
         internal virtual void Disabled() { }
@@ -139,20 +137,18 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) { foreach (var c in routines.Where(c => c.name == methodName)) c.done = true; }
         public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
         public void StopCoroutine(IEnumerator r) { foreach (var c in routines.Where(c => c.stack.Contains(r))) c.done = true; }
-        public void StopAllCoroutines() { foreach (var c in routines) c.done = true; }
 
         public void Invoke(string methodName, float time) => invokes.Add(new Engine.Timer { method = methodName, at = Time.time + time, repeat = -1 });
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             invokes.Add(new Engine.Timer { method = methodName, at = Time.time + time, repeat = repeatRate });
         public void CancelInvoke() => invokes.Clear();
         public void CancelInvoke(string methodName) => invokes.RemoveAll(t => t.method == methodName);
-        public bool IsInvoking(string methodName) => invokes.Any(t => t.method == methodName);
         public static void print(object message) => Debug.Log(message);
     }
 
     public enum Space { World, Self }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform _parent;
         internal readonly List<Transform> children = new List<Transform>();
@@ -171,14 +167,12 @@ namespace UnityEngine
             _parent.children.Remove(this);
             _parent.children.Insert(Math.Clamp(index, 0, _parent.children.Count), this);
         }
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
         public Transform Find(string n)
         {
             Transform t = this;
             foreach (var part in n.Split('/')) { t = t?.children.FirstOrDefault(c => c.gameObject.name == part); }
             return t;
         }
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
         internal IEnumerable<Transform> Subtree() => new[] { this }.Concat(children.ToList().SelectMany(c => c.Subtree()));
 
         public void SetParent(Transform p) => SetParent(p, true);
@@ -213,8 +207,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
         public Vector3 InverseTransformPoint(Vector3 p)

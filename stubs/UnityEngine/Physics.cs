@@ -14,7 +14,6 @@ namespace UnityEngine
         public Vector3 velocity;
         public bool useGravity = true, isKinematic;
         public Vector3 centerOfMass;
-        public float mass = 1;
     }
 
     public class Collider : Component

@@ -56,7 +56,6 @@ namespace UnityEngine
         public static bool anyKey => held || keys.Count > 0;
         public static bool anyKeyDown => down || keys.Count > 0;
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
 
         internal static void EndFrame()
         {
@@ -115,7 +114,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
         public static bool HasKey(string key) => Prefs.ContainsKey(key);
         public static void DeleteKey(string key) { if (Prefs.Remove(key)) Save(); }
-        public static void DeleteAll() { Prefs.Clear(); Save(); }
         public static void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);
@@ -141,7 +139,6 @@ namespace UnityEngine
     {
         public bool allowSceneActivation = true;
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1 : 0.9f;
         internal int scene;
     }
 

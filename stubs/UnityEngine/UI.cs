@@ -23,8 +23,6 @@ namespace UnityEngine.Events
         readonly List<(Object target, string method, object[] args)> persistent = new List<(Object, string, object[])>();
 
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
         internal void AddPersistent(Object target, string method, object[] args) => persistent.Add((target, method, args));
 
         public void Invoke()
