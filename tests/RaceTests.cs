@@ -166,6 +166,8 @@ namespace Tests
             Assert.False(Shown("Canvas/BanancePanel"));
             s.Run("frames 420");
             Assert.Contains("Canvas/BanancePanel/Count: X4", s.Run("screen"));
+            Assert.Contains("播放失败", s.Run("click Canvas/BanancePanel/AdBtn", "frames 1", "screen"));
+            Assert.Equal((0, 1f), (GameData.Instance.DiamondCount, Time.timeScale));
             s.Run("click Canvas/BanancePanel/ClaimBtn");
             Assert.Equal(4, GameData.Instance.DiamondCount);
             s.Run("frames 300");
