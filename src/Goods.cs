@@ -184,15 +184,6 @@ public class Goods : MonoBehaviour
                         }
                         oldcarTran.GetChild(0).GetComponent<Text>().text = "Lv."+bestLv;
                         newCarTran.GetChild(0).GetComponent<Text>().text = "Lv."+(bestLv+freeLv);
-                        GoodModle modle;
-                        Store.Instance.ShopDic.TryGetValue(bestLv, out modle);
-                        // countindex is a double, so the key text is built from its formatted
-                        // value and must match the one InitCarPictShop writes.
-                        int consize = PlayerPrefs.GetInt("Count" + countindex);
-                        float coeff = float.Parse(
-                            Mathf.Pow(Store.Instance.BuyCoefficient, consize).ToString("f1"));
-                        double zong = 0.0;
-                        zong               =  Mathf.Round((float) modle.shopbuy * coeff);
                         Sprite Sp  = Resources.Load<Sprite>("UI/"+bestLv);
                         Sprite Sp1 = Resources.Load<Sprite>("UI/"+(bestLv+freeLv));
                         oldcarTran.GetComponent<Image>().sprite = Sp;

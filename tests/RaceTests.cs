@@ -115,12 +115,19 @@ namespace Tests
             s.NoExceptions();
         }
 
-        [Fact]
-        public void J25_AFallFrom40PercentOffersARevive()
+        /// <summary>Level 5, driven through its first two corners and not the third: the car falls past 40 %.</summary>
+        static Session FallAfterTheFirstTurns()
         {
             var s = Race(5);
             s.Run(Level5Win.Take(4).ToArray());
             Until(s, () => Shown("Canvas/reLivePanel"));
+            return s;
+        }
+
+        [Fact]
+        public void J25_AFallFrom40PercentOffersARevive()
+        {
+            var s = FallAfterTheFirstTurns();
             Assert.True(StartUI.Instance.percent >= 0.4f);
             Host.AdWatched = true;
             s.Run("frames 120", "click Canvas/reLivePanel/ReLiveBtn", "frames 1");
@@ -141,9 +148,7 @@ namespace Tests
         [Fact]
         public void J25_TheReviveTimerRunsOut()
         {
-            var s = Race(5);
-            s.Run(Level5Win.Take(4).ToArray());
-            Until(s, () => Shown("Canvas/reLivePanel"));
+            var s = FallAfterTheFirstTurns();
             s.Run("frames 205");
             Assert.False(Shown("Canvas/reLivePanel"));
             Assert.True(Shown("Canvas/FailedPanel"));

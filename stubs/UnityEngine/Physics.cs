@@ -114,7 +114,7 @@ namespace UnityEngine
                 }
                 if (top != null) { t.position += new Vector3(0, top.Value - newBottom, 0); rb.velocity = new Vector3(rb.velocity.x, 0, rb.velocity.z); }
             }
-            Triggers(Live());
+            Triggers(live);
         }
 
         static void Triggers(List<Collider> live)
