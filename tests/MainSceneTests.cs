@@ -251,12 +251,12 @@ namespace Tests
         {
             var s = new Session(null, Returning(("Diam", "i:10"))).ToMain();
             s.Run("click Canvas/LuckBtn", "click Canvas/LuckRotaPanel/SpinBtn");
-            Assert.Equal(5, GameData.Instance.DiamondCount);
             Assert.False(Shown("Canvas/LuckRotaPanel/ShowAwardPanel"));
             s.Run("frames 125");
             Assert.True(Shown("Canvas/LuckRotaPanel/ShowAwardPanel"));
             string prize = At("Canvas/LuckRotaPanel/ShowAwardPanel/Frame/Prize/Text").GetComponent<Text>().text;
             Assert.Contains(prize, Enumerable.Range(1, 6).Select(RotateAward.Instance.AwardText));
+            Assert.Equal(prize == "钻石X20" ? 25 : 5, GameData.Instance.DiamondCount);
             Assert.Equal(0, At("Canvas/LuckRotaPanel/Wheel").transform.localEulerAngles.z % 60, 1);
             s.Run("click Canvas/LuckRotaPanel/ShowAwardPanel/CloseBtn", "click Canvas/LuckRotaPanel/IntroBtn");
             Assert.Contains("24小时金币收益", s.Run("screen"));
@@ -400,7 +400,7 @@ namespace Tests
             Assert.Contains("\"posParent\":\"Cell1\"", File.ReadAllText(Path.Combine(s.Save, "Game.txt")));
             s.Run("frames 120", "quit");
             double money = GameData.Instance.MyMoney;
-            new Session(s.Save).ToMain();
+            new Session(s.Save).ToMain(keepOffline: true);
             Assert.Equal((3, 1, 0), (Car("Cell2"), Car("Cell1"), Car("Cell4")));
             Assert.Equal((7, 2, 10d), (GameData.Instance.DiamondCount, GameData.Instance.MyLv, GameData.Instance.NowXP));
             Assert.Equal(money, GameData.Instance.MyMoney, 0);
