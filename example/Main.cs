@@ -17,6 +17,8 @@ namespace Example
             // Managers first: UIManager wakes before Store, which may open the new-slot panel in Awake.
             var ui = Obj("UIManager").AddComponent<UIManager>();
             var store = Obj("Store").AddComponent<Store>();
+            // The inspector's growth factor: the settings row Store.Update reads up to player level 10.
+            store.BuyCoefficient = (float)InitData.shezhi.shezhibiao[1].setvalue;
             var manager = Obj("GameManager").AddComponent<GameManager>();
             var chose = manager.gameObject.AddComponent<ChoseCar>();
             manager.gameObject.AddComponent<ClickTwiceToQuitApp>();

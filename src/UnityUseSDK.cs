@@ -24,6 +24,7 @@ public class UnityUseSDK : MonoBehaviour
 
     public void UMBeginGame()
     {
+        UMManager.Call("UMBeginGame");
     }
 
     /// <summary>

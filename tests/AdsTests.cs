@@ -97,6 +97,8 @@ namespace Tests
                 s.Run("click " + button);
                 Assert.Contains(evt, Host.AndroidCalls);
             }
+            new Session().ToMain().Go("click Canvas/StartBtn");
+            Assert.Contains("UMBeginGame", Host.AndroidCalls);
         }
     }
 }

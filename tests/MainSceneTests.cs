@@ -63,13 +63,13 @@ namespace Tests
         [Fact]
         public void J04_FastBuyPricesGrowBoxesOpenAndAFullBoardSaysSo()
         {
-            var s = new Session(null, Returning(("NowMoney", "f:1000")));
-            s.ToMain();
-            Assert.Contains("Canvas/FastbuyBtn/Price: 100", s.Run("screen"));
-            s.Run("click Canvas/FastbuyBtn");
+            var s = new Session(null, Returning(("NowMoney", "f:1000"), ("Count1", "i:1")));
+            s.ToMain(keepOffline: true);
             Assert.Contains("Canvas/FastbuyBtn/Price: 115", s.Run("screen"));
+            s.Run("click Canvas/OffLinePanel/Frame/TakeBtn", "click Canvas/FastbuyBtn");
+            Assert.Contains("Canvas/FastbuyBtn/Price: 132", s.Run("screen"));
             s.Run("click Canvas/FastbuyBtn");
-            Assert.Equal(1000 - 100 - 110, GameData.Instance.MyMoney, 0);
+            Assert.Equal(1000 - 110 - 130, GameData.Instance.MyMoney, 0);
             var boxes = Taken();
             Assert.Equal(2, boxes.Length);
             s.Run($"click Canvas/CompoundPanel/{boxes[0]}/0", "frames 1");
