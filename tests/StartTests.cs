@@ -29,8 +29,7 @@ namespace Tests
             Assert.StartsWith("unknown command", s.Run("jump"));
             Assert.StartsWith("mistyped", s.Run("click Canvas/NoSuchButton"));
             Assert.StartsWith("mistyped", s.Run("frames many"));
-            s.Run("frames 640", "key Space", "frames 2");
-            Assert.Equal("MainScene", SceneManager.GetActiveScene().name);
+            s.ToMain();
         }
     }
 }
