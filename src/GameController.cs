@@ -168,7 +168,8 @@ public class GameController : MonoBehaviour
         }
         else
         {
-            float ResultSpeed = (guan - 15) * 0.013f + 17;
+            // Goes on from level 100's speed, 18.7, more slowly.
+            float ResultSpeed = (guan - 100) * 0.013f + 18.7f;
             if (ResultSpeed >= 22)
             {
                 playerMove.CarSpeed = 22;

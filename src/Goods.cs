@@ -72,10 +72,10 @@ public class Goods : MonoBehaviour
             f = PlayerPrefs.GetInt("Count" + bestLv, f);
             GoodModle modle;
             Store.Instance.ShopDic.TryGetValue(bestLv, out modle);
-            // Per frame price rounds the multiplier to 2 decimals and then rounds the total, while
-            // buying rounds to 1 decimal, so the shown and charged price can differ slightly.
+            // Per frame price rounds the multiplier to 1 decimal and then rounds the total, as
+            // InitCarPicture does when it charges.
             float coeff = float.Parse(
-                Mathf.Pow(Store.Instance.BuyCoefficient, f).ToString("f2"));
+                Mathf.Pow(Store.Instance.BuyCoefficient, f).ToString("f1"));
             double zong = 0;
 
             zong             = Mathf.Round((float) modle.shopbuy * coeff);
@@ -264,6 +264,12 @@ public class Goods : MonoBehaviour
                 Mathf.Pow(Store.Instance.BuyCoefficient, consize).ToString("f1"));
 
             zong = Mathf.Round((float) modle.shopbuy * coeff);
+            if (GameData.Instance.MyMoney < zong)
+            {
+                Store.Instance.SpawnIndexText("金币不足");
+                // Nothing is charged and no counter changes when coins run short.
+                return;
+            }
             // Disables the button against the base price, not the raised one.
             if (GameData.Instance.MyMoney < modle.shopbuy)
             {
@@ -369,7 +375,7 @@ public class Goods : MonoBehaviour
 
       
         
-        // Coins may go negative; OnBuyClick only blocks while money is below zero.
+        // ShowFastBuy keeps the button off while money is below this price.
         GameData.Instance.MyMoney -= zong;
         transform.GetChild(0).GetComponent<Text>().text=Store.GetFileSize(zong);
         if (GameData.Instance.MyMoney<modle.shopbuy)

@@ -48,8 +48,7 @@ public class RotateAward : MonoBehaviour
             }
         }
         #endregion
-        // With no saved key GetFloat returns 0, so on a fresh install free spins start at 0 rather
-        // than 3.
+        // GameData.Start saves 3 on the first launch and on each new day, before MainScene loads.
         FreeCount = PlayerPrefs.GetFloat("FreeCount");
 
     }

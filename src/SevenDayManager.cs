@@ -185,6 +185,11 @@ public class SevenDayManager : MonoBehaviour
     /// </summary>
     void SignInButtonManager()
     {
+        // After all seven days a new day starts the week again at day 1, as GameData.Start does.
+        if (PlayerPrefs.GetInt("SignIn") >= toggles.Length && SignIn())
+        {
+            PlayerPrefs.SetInt("SignIn", 0);
+        }
         // Children 3 mark claimed days; every button is disabled first, and then only today's is
         // re-enabled.
         for (int i = 0; i < toggles.Length; i++)
@@ -213,7 +218,7 @@ public class SevenDayManager : MonoBehaviour
             int x = PlayerPrefs.GetInt("SignIn");
             if (SignIn())
             {
-                // Indexes by the claim count, so after all seven days toggles[7] is out of range.
+                // Indexes by the claim count: the next day to claim.
                 toggles[x].interactable = true;
                 IsLogin = true;
                 SmallDot.SetActive(true);

@@ -76,11 +76,9 @@ public class Store : MonoBehaviour {
             _GA.GetComponent<CanvasGroup>().blocksRaycasts = true;
         }
         string _path = "";
-        // Above level 10 only the last digit picks the sprite, so 14 shows UI/4. A multiple of ten
-        // such as 20 gives UI/0.
         if (PlayerPrefs.GetInt("bestLv") > 10)
         {
-            _path = "UI/" + PlayerPrefs.GetInt("bestLv") % 10;
+            _path = "UI/" + PlayerPrefs.GetInt("bestLv");
         }
         else
         {
@@ -317,6 +315,10 @@ public class Store : MonoBehaviour {
                         if (GameData.Instance.MyMoney < Mathf.Ceil((float)goodModle.shopbuy * Mathf.Pow(BuyCoefficient, count)))
                         {
                             ShopParent.transform.GetChild(i).GetChild(2).GetComponent<Button>().interactable = false;
+                        }
+                        else
+                        {
+                            ShopParent.transform.GetChild(i).GetChild(2).GetComponent<Button>().interactable = true;
                         }
                     }
                 }

@@ -67,7 +67,7 @@ namespace Tests
             s.ToMain(keepOffline: true);
             Assert.Contains("Canvas/FastbuyBtn/Price: 115", s.Run("screen"));
             s.Run("click Canvas/OffLinePanel/Frame/TakeBtn", "click Canvas/FastbuyBtn");
-            Assert.Contains("Canvas/FastbuyBtn/Price: 132", s.Run("screen"));
+            Assert.Contains("Canvas/FastbuyBtn/Price: 130", s.Run("screen"));
             s.Run("click Canvas/FastbuyBtn");
             Assert.Equal(1000 - 110 - 130, GameData.Instance.MyMoney, 0);
             var boxes = Taken();
@@ -103,6 +103,22 @@ namespace Tests
             s.Run("click Canvas/StorePanel/CloseBtn");
             Assert.False(Shown("Canvas/StorePanel"));
             Assert.Equal(0, rows.childCount);
+            s.NoExceptions();
+        }
+
+        [Fact]
+        public void J05_ACoinRowOpensWhenMoneyComesAndRefusesAPriceAboveTheMoney()
+        {
+            var s = new Session(null, Returning(("Count1", "i:7"))).ToMain();
+            GameData.Instance.MyMoney = 200;
+            s.Run("click Canvas/ShopBtn", "frames 1");
+            Assert.StartsWith("not tappable", s.Run("click Canvas/StorePanel/ScrollView/Content/0/BuyBtn"));
+            GameData.Instance.MyMoney = 268;
+            s.Run("frames 1");
+            // The row shows ceil(100 x 1.15^7) = 267 and the buy charges 100 x 2.7.
+            Assert.Contains("金币不足", s.Run("click Canvas/StorePanel/ScrollView/Content/0/BuyBtn", "screen"));
+            Assert.True(GameData.Instance.MyMoney >= 268);
+            Assert.Equal(7, PlayerPrefs.GetInt("Count1"));
             s.NoExceptions();
         }
 
@@ -309,6 +325,11 @@ namespace Tests
             next.Run("click Canvas/SetPanel/SevenDayBtn", "click Canvas/SevenDayPanel/Day2");
             Assert.Equal(15, GameData.Instance.DiamondCount);
             Assert.True(At("Canvas/SevenDayPanel/Day2/Claimed").activeSelf);
+
+            var week = new Session(null, Returning(("SignIn", "i:7"), ("SingIntime", "s:" + DateTime.Now.AddMonths(-1)))).ToMain();
+            week.Run("click Canvas/SetPanel/SevenDayBtn", "click Canvas/SevenDayPanel/Day1");
+            Assert.Equal(1, PlayerPrefs.GetInt("SignIn"));
+            week.NoExceptions();
         }
 
         [Fact]

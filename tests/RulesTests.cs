@@ -18,7 +18,7 @@ namespace Tests
         [Theory]
         [InlineData(15, 17f)]
         [InlineData(16, 17.02f)]
-        [InlineData(101, 18.118f)]
+        [InlineData(101, 18.713f)]
         [InlineData(500, 22f)]
         public void RaceSpeedRisesAfterLevel15UpTo22(int level, float speed)
         {
