@@ -107,18 +107,18 @@ namespace Tests
         }
 
         [Fact]
-        public void J05_ACoinRowOpensWhenMoneyComesAndRefusesAPriceAboveTheMoney()
+        public void J05_ACoinRowOpensWhenMoneyComesAndChargesThePriceItShows()
         {
             var s = new Session(null, Returning(("Count1", "i:7"))).ToMain();
             GameData.Instance.MyMoney = 200;
             s.Run("click Canvas/ShopBtn", "frames 1");
+            var price = Session.At<Text>("Canvas/StorePanel/ScrollView/Content/0/BuyBtn/Price");
+            Assert.Equal("267", price.text);
             Assert.StartsWith("not tappable", s.Run("click Canvas/StorePanel/ScrollView/Content/0/BuyBtn"));
             GameData.Instance.MyMoney = 268;
-            s.Run("frames 1");
-            // The row shows ceil(100 x 1.15^7) = 267 and the buy charges 100 x 2.7.
-            Assert.Contains("金币不足", s.Run("click Canvas/StorePanel/ScrollView/Content/0/BuyBtn", "screen"));
-            Assert.True(GameData.Instance.MyMoney >= 268);
-            Assert.Equal(7, PlayerPrefs.GetInt("Count1"));
+            s.Run("frames 1", "click Canvas/StorePanel/ScrollView/Content/0/BuyBtn");
+            Assert.Equal(1, GameData.Instance.MyMoney, 0);
+            Assert.Equal("306", price.text);
             s.NoExceptions();
         }
 
