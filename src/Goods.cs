@@ -260,10 +260,10 @@ public class Goods : MonoBehaviour
             int slv = int.Parse(transform.GetChild(1).GetComponent<Text>().text);
             GoodModle modle;
             Store.Instance.ShopDic.TryGetValue(slv, out modle);
-            // Charged at the price the row shows and Store.CheakBuyCar checks: rounded up.
-            float coeff = Mathf.Pow(Store.Instance.BuyCoefficient, consize);
+            float coeff = float.Parse(
+                Mathf.Pow(Store.Instance.BuyCoefficient, consize).ToString("f1"));
 
-            zong = Mathf.Ceil((float) modle.shopbuy * coeff);
+            zong = Mathf.Round((float) modle.shopbuy * coeff);
             // Disables the button against the base price, not the raised one.
             if (GameData.Instance.MyMoney < modle.shopbuy)
             {
@@ -274,8 +274,8 @@ public class Goods : MonoBehaviour
             Store.Instance.addMoney();
             // Counter grows after paying, so the label shows the next purchase's price.
             consize++;
-            coeff = Mathf.Pow(Store.Instance.BuyCoefficient, consize);
-            zong              =  Mathf.Ceil((float) modle.shopbuy * coeff);
+            coeff = float.Parse(Mathf.Pow(Store.Instance.BuyCoefficient, consize).ToString("f1"));
+            zong              =  Mathf.Round((float) modle.shopbuy * coeff);
             transform.GetChild(2).GetChild(0).GetComponent<Text>().text= Store.GetFileSize(zong);
 
             PlayerPrefs.SetInt("Count" + countindex, consize);

@@ -249,9 +249,9 @@ public class Store : MonoBehaviour {
                     int count = 0;
                     count = PlayerPrefs.GetInt("Count" + _Model.zid, count);
                     // Coin price is base times the coefficient raised to the number already
-                    // bought, rounded up. With base 100, coefficient 1.2 and 2 bought, the price
-                    // is 144.
-                    _TransBtn.GetChild(0).GetComponent<Text>().text = GetFileSize(Mathf.Ceil((float)_Model.shopbuy * Mathf.Pow(BuyCoefficient, count)));
+                    // bought, the factor rounded to 1 decimal, as Goods charges it. With base 100,
+                    // coefficient 1.2 and 2 bought, the price is 140.
+                    _TransBtn.GetChild(0).GetComponent<Text>().text = GetFileSize(Mathf.Round((float)_Model.shopbuy * float.Parse(Mathf.Pow(BuyCoefficient, count).ToString("f1"))));
                     _TransBtn.GetChild(1).GetComponent<Image>().sprite = MoneySprites[0];
                     _TransBtn.GetComponent<Button>().interactable = true;
                     _TransBtn.GetChild(2).gameObject.SetActive(false);
@@ -312,7 +312,7 @@ public class Store : MonoBehaviour {
                     {
                         int count = 0;
                         count = PlayerPrefs.GetInt("Count" + (i + 1), count);
-                        if (GameData.Instance.MyMoney < Mathf.Ceil((float)goodModle.shopbuy * Mathf.Pow(BuyCoefficient, count)))
+                        if (GameData.Instance.MyMoney < Mathf.Round((float)goodModle.shopbuy * float.Parse(Mathf.Pow(BuyCoefficient, count).ToString("f1"))))
                         {
                             ShopParent.transform.GetChild(i).GetChild(2).GetComponent<Button>().interactable = false;
                         }

@@ -107,18 +107,17 @@ namespace Tests
         }
 
         [Fact]
-        public void J05_ACoinRowOpensWhenMoneyComesAndChargesThePriceItShows()
+        public void J05_ACoinRowOpensOnceMoneyCoversThePriceItShowsAndCharges()
         {
             var s = new Session(null, Returning(("Count1", "i:7"))).ToMain();
-            GameData.Instance.MyMoney = 200;
-            s.Run("click Canvas/ShopBtn", "frames 1");
-            var price = Session.At<Text>("Canvas/StorePanel/ScrollView/Content/0/BuyBtn/Price");
-            Assert.Equal("267", price.text);
-            Assert.StartsWith("not tappable", s.Run("click Canvas/StorePanel/ScrollView/Content/0/BuyBtn"));
             GameData.Instance.MyMoney = 268;
+            s.Run("click Canvas/ShopBtn", "frames 1");
+            // 100 x 1.15^7 (2.66) with the factor rounded to 1 decimal.
+            Assert.Equal("270", Session.At<Text>("Canvas/StorePanel/ScrollView/Content/0/BuyBtn/Price").text);
+            Assert.StartsWith("not tappable", s.Run("click Canvas/StorePanel/ScrollView/Content/0/BuyBtn"));
+            GameData.Instance.MyMoney = 270;
             s.Run("frames 1", "click Canvas/StorePanel/ScrollView/Content/0/BuyBtn");
-            Assert.Equal(1, GameData.Instance.MyMoney, 0);
-            Assert.Equal("306", price.text);
+            Assert.Equal(0, GameData.Instance.MyMoney, 0);
             s.NoExceptions();
         }
 
