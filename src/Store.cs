@@ -75,16 +75,7 @@ public class Store : MonoBehaviour {
             _GA.GetComponent<Image>().sprite = _Sprite;
             _GA.GetComponent<CanvasGroup>().blocksRaycasts = true;
         }
-        string _path = "";
-        if (PlayerPrefs.GetInt("bestLv") > 10)
-        {
-            _path = "UI/" + PlayerPrefs.GetInt("bestLv");
-        }
-        else
-        {
-            _path = "UI/" + PlayerPrefs.GetInt("bestLv");
-        }
-        
+        string _path = "UI/" + PlayerPrefs.GetInt("bestLv");
         Sprite _sprite = Resources.Load<Sprite>(_path);
         FastBuyImage.sprite = _sprite;
         Carport.sprite = temp[1];
