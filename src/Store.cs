@@ -40,7 +40,7 @@ public class Store : MonoBehaviour {
 
     public static Store Instance;
     public GameObject[] ThreePanel;//保证的引导界面 ，避免同时弹出多个界面
-    private float freeDropTiem = 0;//免费掉落计时器
+    private float freeDropTime = 0;//免费掉落计时器
     public int inscarLv;//福利车车等级
     public int VideoBuyLevel;
     public Button VideoBuyObj;
@@ -112,14 +112,14 @@ public class Store : MonoBehaviour {
         if (!Input.anyKey && WaitCar > 0) {
             spawmCar();
         }
-        freeDropTiem += Time.deltaTime;
-        if (freeDropTiem > 20 && !Input.anyKey) {
+        freeDropTime += Time.deltaTime;
+        if (freeDropTime > 20 && !Input.anyKey) {
             DropAwardModel _Drop = new DropAwardModel();
             // If no drop row exists for the current top level, _Drop is set to null and the next
             // line throws.
             DropDic.TryGetValue(GameData.Instance.CarMaxLv, out _Drop);
             SpawnOneCar(_Drop.dropvalue);
-            freeDropTiem = 0;
+            freeDropTime = 0;
         }
     }
     /// <summary>
@@ -182,13 +182,13 @@ public class Store : MonoBehaviour {
             // Each pass asks RandomPos again, so the slot that is checked and the slot that gets
             // used can differ. 13 is the value RandomPos returns for a full board.
             if (WaitCar > 0 && RandomPos() != 13) {
-                Transform transform = carss[RandomPos()].transform;
-                GameObject _go = Instantiate(airBox, transform);
+                Transform slot = carss[RandomPos()].transform;
+                GameObject _go = Instantiate(airBox, slot);
                 _go.GetComponent<Image>().sprite = dropImage[0];
                 _go.transform.localScale = new Vector3(1f, 1f, 1f);
                 OpenBoxAward openBoxAward = _go.AddComponent<OpenBoxAward>();
                 openBoxAward.carlvs = inscarLv;
-                openBoxAward.trans = transform;
+                openBoxAward.trans = slot;
                 WaitCar--;
             }
         }
@@ -237,8 +237,7 @@ public class Store : MonoBehaviour {
                 }
                 else
                 {
-                    int count = 0;
-                    count = PlayerPrefs.GetInt("Count" + _Model.zid, count);
+                    int count = PlayerPrefs.GetInt("Count" + _Model.zid);
                     // Coin price is base times the coefficient raised to the number already
                     // bought, the factor rounded to 1 decimal, as Goods charges it. With base 100,
                     // coefficient 1.2 and 2 bought, the price is 140.
@@ -253,8 +252,7 @@ public class Store : MonoBehaviour {
             // setup above. The diamond price is buyfee plus buyfeeadd for each earlier diamond
             // buy.
             if (_Model.feebuylock == GameData.Instance.CarMaxLv || ((_Model.feebuylock == GameData.Instance.CarMaxLv - 1 && i > 3) || (GameData.Instance.CarMaxLv == 6 && i == 3))) {//后台配置的等2级可以买，但是前台等级3，钻石还是1-3级的价格，3钻石 这个判断为查询是否 这个等级只能钻石解锁，比如4
-                int count = 0;
-                count = PlayerPrefs.GetInt("DimaCount" + _Model.zid, count);
+                int count = PlayerPrefs.GetInt("DimaCount" + _Model.zid);
                 _TransBtn.GetChild(0).GetComponent<Text>().text = "" + (_Model.buyfee + _Model.buyfeeadd * count);
                 _TransBtn.GetChild(1).GetComponent<Image>().sprite = MoneySprites[1];
                 _TransBtn.GetComponent<Button>().interactable = true;
@@ -301,8 +299,7 @@ public class Store : MonoBehaviour {
                     // The sprite is checked by reference to tell coin rows from diamond rows.
                     if (ShopParent.transform.GetChild(i).GetChild(2).GetChild(1).GetComponent<Image>().sprite == MoneySprites[0])
                     {
-                        int count = 0;
-                        count = PlayerPrefs.GetInt("Count" + (i + 1), count);
+                        int count = PlayerPrefs.GetInt("Count" + (i + 1));
                         if (GameData.Instance.MyMoney < Mathf.Round((float)goodModle.shopbuy * float.Parse(Mathf.Pow(BuyCoefficient, count).ToString("f1"))))
                         {
                             ShopParent.transform.GetChild(i).GetChild(2).GetComponent<Button>().interactable = false;
@@ -348,26 +345,26 @@ public class Store : MonoBehaviour {
     /// 1024 are printed as they are.
     /// </summary>
     public static string GetFileSize(double size) {
-        float _UnitLvT_ = 1024;
+        float unit = 1024;
 
-        if (size < _UnitLvT_) {
+        if (size < unit) {
             return size + "";
-        } else if (size < Mathf.Pow(_UnitLvT_, 2)) {
-            return (size / _UnitLvT_).ToString("f2") + "K";
-        } else if (size < Mathf.Pow(_UnitLvT_, 3)) {
-            return (size / Mathf.Pow(_UnitLvT_, 2)).ToString("f2") + "M";
-        } else if (size < Mathf.Pow(_UnitLvT_, 4)) {
-            return (size / Mathf.Pow(_UnitLvT_, 3)).ToString("f2") + "B";
-        } else if (size < Mathf.Pow(_UnitLvT_, 5)) {
-            return (size / Mathf.Pow(_UnitLvT_, 4)).ToString("f2") + "G";
-        } else if (size < Mathf.Pow(_UnitLvT_, 6)) {
-            return (size / Mathf.Pow(_UnitLvT_, 5)).ToString("f2") + "T";
-        } else if (size < Mathf.Pow(_UnitLvT_, 7)) {
-            return (size / Mathf.Pow(_UnitLvT_, 6)).ToString("f2") + "P";
-        } else if (size < Mathf.Pow(_UnitLvT_, 8)) {
-            return (size / Mathf.Pow(_UnitLvT_, 7)).ToString("f2") + "E";
+        } else if (size < Mathf.Pow(unit, 2)) {
+            return (size / unit).ToString("f2") + "K";
+        } else if (size < Mathf.Pow(unit, 3)) {
+            return (size / Mathf.Pow(unit, 2)).ToString("f2") + "M";
+        } else if (size < Mathf.Pow(unit, 4)) {
+            return (size / Mathf.Pow(unit, 3)).ToString("f2") + "B";
+        } else if (size < Mathf.Pow(unit, 5)) {
+            return (size / Mathf.Pow(unit, 4)).ToString("f2") + "G";
+        } else if (size < Mathf.Pow(unit, 6)) {
+            return (size / Mathf.Pow(unit, 5)).ToString("f2") + "T";
+        } else if (size < Mathf.Pow(unit, 7)) {
+            return (size / Mathf.Pow(unit, 6)).ToString("f2") + "P";
+        } else if (size < Mathf.Pow(unit, 8)) {
+            return (size / Mathf.Pow(unit, 7)).ToString("f2") + "E";
         } else {
-            return (size / Mathf.Pow(_UnitLvT_, 8)).ToString("f2") + "Z";
+            return (size / Mathf.Pow(unit, 8)).ToString("f2") + "Z";
         }
     }
     /// <summary>
@@ -445,13 +442,13 @@ public class Store : MonoBehaviour {
             if (RandomPos() != 13) {
                 // RandomPos runs a second time, so this slot can differ from the one just checked.
                 // It is still empty, because nothing is placed between the two calls.
-                Transform transform = carss[RandomPos()].transform;
-                GameObject _go = Instantiate(airBox, transform);
+                Transform slot = carss[RandomPos()].transform;
+                GameObject _go = Instantiate(airBox, slot);
                 _go.GetComponent<Image>().sprite = dropImage[0];
                 _go.transform.localScale = new Vector3(1f, 1f, 1f);
                 OpenBoxAward openBoxAward = _go.AddComponent<OpenBoxAward>();
                 openBoxAward.carlvs = carLv;
-                openBoxAward.trans = transform;
+                openBoxAward.trans = slot;
             } else {
                 WaitCar++;
             }
@@ -463,13 +460,13 @@ public class Store : MonoBehaviour {
     /// </summary>
     public void SpawnOneCar(int carLv) {
         if (RandomPos() != 13) {
-            Transform transform = carss[RandomPos()].transform;
-            GameObject _go = Instantiate(airBox, transform);
+            Transform slot = carss[RandomPos()].transform;
+            GameObject _go = Instantiate(airBox, slot);
             _go.GetComponent<Image>().sprite = dropImage[0];
             _go.transform.localScale = new Vector3(1f, 1f, 1f);
             OpenBoxAward openBoxAward = _go.AddComponent<OpenBoxAward>();
             openBoxAward.carlvs = carLv;
-            openBoxAward.trans = transform;
+            openBoxAward.trans = slot;
            
         }
     }
@@ -499,16 +496,15 @@ public class Store : MonoBehaviour {
                 GoodModle goodModle = new GoodModle();
                 ShopDic.TryGetValue(i, out goodModle);
 
-                int count = 0;
-                count = PlayerPrefs.GetInt("Count" + i, count);
+                int count = PlayerPrefs.GetInt("Count" + i);
                 money = goodModle.shopbuy * Mathf.Pow(BuyCoefficient, count);
 
-                double num1 = (double)money / goodModle.makecoin;
+                double payback = money / goodModle.makecoin;
                 // Rounding through a string makes close payback times compare equal. The parse
                 // follows the current culture's decimal separator.
-                float num = float.Parse(num1.ToString("f2"));
+                float roundedPayback = float.Parse(payback.ToString("f2"));
 
-                dictionary.Add(i, num);
+                dictionary.Add(i, roundedPayback);
             }
             minValue = dictionary.Values.First();//先赋值第一个车车的等级，然后进行比较取最小
             foreach (int item in dictionary.Keys)
@@ -535,14 +531,13 @@ public class Store : MonoBehaviour {
                 GoodModle goodModle = new GoodModle();
                 ShopDic.TryGetValue(i, out goodModle);
                 
-                int count = 0;
-                count = PlayerPrefs.GetInt("Count" + i, count);
+                int count = PlayerPrefs.GetInt("Count" + i);
                 money = goodModle.shopbuy * Mathf.Pow(BuyCoefficient, count);
                 
-                double num1 = (double)money / goodModle.makecoin;
-                float num = float.Parse(num1.ToString("f2"));
+                double payback = money / goodModle.makecoin;
+                float roundedPayback = float.Parse(payback.ToString("f2"));
                
-                dictionary.Add(i, num);
+                dictionary.Add(i, roundedPayback);
 
             }
             minValue = dictionary.Values.First();//先赋值第一个车车的等级，然后进行比较取最小
@@ -594,15 +589,14 @@ public class Store : MonoBehaviour {
         // The ad library reports success as the string "True". Anything else counts as failed.
         if (result == "True") {
             VideoBuyObj.interactable = false;
-            int tempv = RandomPos();
-            Transform transform = Instance.carss[tempv].transform;         
+            Transform slot = Instance.carss[RandomPos()].transform;         
                 GameData.Instance.IsCanVideoBuy = false;
             _Other.picture.GetComponent<Image>().sprite = Instance.dropImage[1];
-            GameObject _go = Instantiate(_Other.picture, transform);
+            GameObject _go = Instantiate(_Other.picture, slot);
             _go.transform.localPosition = new Vector3(0, 0, 0);
             OpenBoxAward openBoxAward = _go.AddComponent<OpenBoxAward>();
             openBoxAward.carlvs = VideoBuyLevel;
-            openBoxAward.trans = transform;
+            openBoxAward.trans = slot;
             _go.transform.localScale = new Vector3(1f, 1f, 1f);
             // The ad buy unlocks again after 600 seconds. If this object is disabled first, the
             // coroutine stops and the flag stays false.
