@@ -33,16 +33,15 @@ public class Goods : MonoBehaviour
         ///快速购车价格
         if (gameObject.name=="FastbuyBtn")
         {
-            int f = 0;
             int bestLv = PlayerPrefs.GetInt("bestLv");
-            f = PlayerPrefs.GetInt("Count" + bestLv, f);
+            int count = PlayerPrefs.GetInt("Count" + bestLv);
             GoodModle modle;
             Store.Instance.ShopDic.TryGetValue(bestLv, out modle);
             // Price is base times BuyCoefficient raised to the purchase count for the best level,
             // e.g. base 100, coefficient 1.1, 3 purchases gives ceil(133.1) = 134.
-            float coeff = Mathf.Ceil(((float) modle.shopbuy) * Mathf.Pow(Store.Instance.BuyCoefficient, f) );
+            float price = Mathf.Ceil(((float) modle.shopbuy) * Mathf.Pow(Store.Instance.BuyCoefficient, count) );
 
-            FastBuy_Text.text = Store.GetFileSize(coeff);
+            FastBuy_Text.text = Store.GetFileSize(price);
         }
         
         ///生成汽车的图片
@@ -67,20 +66,17 @@ public class Goods : MonoBehaviour
     {
         if (gameObject.name=="FastbuyBtn")
         {
-            int f = 0;
             int bestLv = PlayerPrefs.GetInt("bestLv");
-            f = PlayerPrefs.GetInt("Count" + bestLv, f);
+            int count = PlayerPrefs.GetInt("Count" + bestLv);
             GoodModle modle;
             Store.Instance.ShopDic.TryGetValue(bestLv, out modle);
             // Per frame price rounds the multiplier to 1 decimal and then rounds the total, as
             // InitCarPicture does when it charges.
             float coeff = float.Parse(
-                Mathf.Pow(Store.Instance.BuyCoefficient, f).ToString("f1"));
-            double zong = 0;
-
-            zong             = Mathf.Round((float) modle.shopbuy * coeff);
-            FastBuy_Text.text= Store.GetFileSize(zong);
-            if (GameData.Instance.MyMoney<zong)
+                Mathf.Pow(Store.Instance.BuyCoefficient, count).ToString("f1"));
+            double price = Mathf.Round((float) modle.shopbuy * coeff);
+            FastBuy_Text.text= Store.GetFileSize(price);
+            if (GameData.Instance.MyMoney<price)
             {
                 gameObject.GetComponent<Button>().interactable=false;
             }
@@ -212,13 +208,11 @@ public class Goods : MonoBehaviour
     /// </summary>
     private IEnumerator IsCanFreeUp()
     {
-        bool Istrue = true;
-        bool IsZhui = UIManager.Instance.IsUp;
-        if (!IsZhui)
+        if (!UIManager.Instance.IsUp)
         {
             freeLv = 0;
             IsGreen = true;
-        }else if (IsZhui == Istrue)
+        }else
         {
             IsGreen = false;
         }
@@ -239,15 +233,15 @@ public class Goods : MonoBehaviour
     //商店买货物
     public void InitCarPictShop()
     {
-        double zong = 0;
+        double price = 0;
         int r = RandomPos();
-        int consize = 0;
+        int count = 0;
         Transform tran = Store.Instance.carss[r].transform;
         // Payment type comes from the icon sprite: MoneySprites[0] is coins, [2] is video,
         // anything else diamonds.
         if (transform.GetChild(2).GetChild(1).GetComponent<Image>().sprite == Store.Instance.MoneySprites[0])
         {
-            consize = PlayerPrefs.GetInt("Count"+countindex, consize);
+            count = PlayerPrefs.GetInt("Count"+countindex);
             if (IsGreen)
             {
                 this.picture.GetComponent<Image>().sprite = Store.Instance.dropImage[0];
@@ -261,25 +255,25 @@ public class Goods : MonoBehaviour
             GoodModle modle;
             Store.Instance.ShopDic.TryGetValue(slv, out modle);
             float coeff = float.Parse(
-                Mathf.Pow(Store.Instance.BuyCoefficient, consize).ToString("f1"));
+                Mathf.Pow(Store.Instance.BuyCoefficient, count).ToString("f1"));
 
-            zong = Mathf.Round((float) modle.shopbuy * coeff);
+            price = Mathf.Round((float) modle.shopbuy * coeff);
             // Disables the button against the base price, not the raised one.
             if (GameData.Instance.MyMoney < modle.shopbuy)
             {
                 transform.GetChild(2).GetComponent<Button>().interactable=false;
             }
 
-            GameData.Instance.MyMoney -= zong;
+            GameData.Instance.MyMoney -= price;
             Store.Instance.addMoney();
             // Counter grows after paying, so the label shows the next purchase's price.
-            consize++;
-            coeff = float.Parse(Mathf.Pow(Store.Instance.BuyCoefficient, consize).ToString("f1"));
-            zong              =  Mathf.Round((float) modle.shopbuy * coeff);
-            transform.GetChild(2).GetChild(0).GetComponent<Text>().text= Store.GetFileSize(zong);
+            count++;
+            coeff = float.Parse(Mathf.Pow(Store.Instance.BuyCoefficient, count).ToString("f1"));
+            price              =  Mathf.Round((float) modle.shopbuy * coeff);
+            transform.GetChild(2).GetChild(0).GetComponent<Text>().text= Store.GetFileSize(price);
 
-            PlayerPrefs.SetInt("Count" + countindex, consize);
-            GameObject go = (GameObject) Instantiate(this.picture, tran);
+            PlayerPrefs.SetInt("Count" + countindex, count);
+            GameObject go = Instantiate(this.picture, tran);
             go.transform.localPosition = new Vector3(0,0,0);
             OpenBoxAward openBoxAward = go.AddComponent<OpenBoxAward>();
             // Crate level is the shop entry level plus any free upgrade; OpenBoxAward builds the
@@ -300,28 +294,28 @@ public class Goods : MonoBehaviour
         }
         else//钻石购买
         {
-            consize = PlayerPrefs.GetInt("DimaCount" + countindex,consize);
+            count = PlayerPrefs.GetInt("DimaCount" + countindex);
             this.picture.GetComponent<Image>().sprite = Store.Instance.dropImage[1];
             GoodModle modle1;
             int       lv = int.Parse(transform.GetChild(1).GetComponent<Text>().text);
             Store.Instance.ShopDic.TryGetValue(lv, out modle1);
             // Diamond price grows linearly: buyfee + buyfeeadd * count, e.g. 10 + 5 * 2 = 20,
             // truncated to int.
-            int z = (int) (modle1.buyfee + modle1.buyfeeadd * consize);
-            if (GameData.Instance.DiamondCount < z)
+            int fee = (int) (modle1.buyfee + modle1.buyfeeadd * count);
+            if (GameData.Instance.DiamondCount < fee)
             {
                 Store.Instance.SpawnIndexText("钻石不足");
                 // Nothing is charged and no counter changes when diamonds run short.
                 return;
             }
 
-            GameData.Instance.DiamondCount -= z;
+            GameData.Instance.DiamondCount -= fee;
             Store.Instance.addMoney();
-            consize++;
-            z = (int) (modle1.buyfee + modle1.buyfeeadd * consize);
-            transform.GetChild(2).GetChild(0).GetComponent<Text>().text= z+"";
-            PlayerPrefs.SetInt("DimaCount" + countindex, consize);
-            GameObject go1 = (GameObject) Instantiate(this.picture, tran);
+            count++;
+            fee = (int) (modle1.buyfee + modle1.buyfeeadd * count);
+            transform.GetChild(2).GetChild(0).GetComponent<Text>().text= fee+"";
+            PlayerPrefs.SetInt("DimaCount" + countindex, count);
+            GameObject go1 = Instantiate(this.picture, tran);
             go1.transform.localPosition = new Vector3(0,0,0);
             OpenBoxAward openBoxAward = go1.AddComponent<OpenBoxAward>();
             openBoxAward.carlvs = int.Parse(obj.transform.GetChild(1).GetComponent<Text>().text) + freeLv;
@@ -332,17 +326,16 @@ public class Goods : MonoBehaviour
     //初始化购车的图片
     public void InitCarPicture()
     {
-        double zong = 0;
+        double price = 0;
         // Fast buy always buys the best level, keyed by "Count"+bestLv.
         Store.Instance.ChangeFastBuy(0);
         int bestLv = PlayerPrefs.GetInt("bestLv");
-        int consize = 0;
-        consize = PlayerPrefs.GetInt("Count" + bestLv,consize);
+        int count = PlayerPrefs.GetInt("Count" + bestLv);
         GoodModle modle;
         Store.Instance.ShopDic.TryGetValue(bestLv, out modle);
         float coeff = float.Parse(
-            Mathf.Pow(Store.Instance.BuyCoefficient, consize).ToString("f1"));
-        zong = Mathf.Round((float)modle.shopbuy * coeff);
+            Mathf.Pow(Store.Instance.BuyCoefficient, count).ToString("f1"));
+        price = Mathf.Round((float)modle.shopbuy * coeff);
         int r = RandomPos();
         GameObject go =
             Instantiate(this.picture, Store.Instance.carss[r].transform);
@@ -370,22 +363,22 @@ public class Goods : MonoBehaviour
       
         
         // ShowFastBuy keeps the button off while money is below this price.
-        GameData.Instance.MyMoney -= zong;
-        transform.GetChild(0).GetComponent<Text>().text=Store.GetFileSize(zong);
+        GameData.Instance.MyMoney -= price;
+        transform.GetChild(0).GetComponent<Text>().text=Store.GetFileSize(price);
         if (GameData.Instance.MyMoney<modle.shopbuy)
         {
             transform.GetComponent<Button>().interactable=false;
         }
         Store.Instance.addMoney();
-        consize++;
-        coeff = float.Parse(Mathf.Pow(Store.Instance.BuyCoefficient, consize).ToString("f1"));
+        count++;
+        coeff = float.Parse(Mathf.Pow(Store.Instance.BuyCoefficient, count).ToString("f1"));
         FastBuy_Text.text  = Store.GetFileSize(  Mathf.Ceil((float) modle.shopbuy * coeff));
-        if (GameData.Instance.MyMoney< Mathf.Ceil((float) modle.shopbuy * Mathf.Pow(Store.Instance.BuyCoefficient, consize)))
+        if (GameData.Instance.MyMoney< Mathf.Ceil((float) modle.shopbuy * Mathf.Pow(Store.Instance.BuyCoefficient, count)))
         {
             gameObject.GetComponent<Button>().interactable=false;
         }
         // Counter saved last, after all prices for the next buy are shown.
-        PlayerPrefs.SetInt("Count" + bestLv, consize);
+        PlayerPrefs.SetInt("Count" + bestLv, count);
     }
 
     /// <summary>
