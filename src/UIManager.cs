@@ -143,9 +143,8 @@ public class UIManager : MonoBehaviour
         }
         myLvText.text = "" + GameData.Instance.MyLv;
 
-        int j = 0;
-        j = PlayerPrefs.GetInt("GuanQia");
-        GuanQiaShu.text = "第" + (j + 1) + "关";
+        int guanQia = PlayerPrefs.GetInt("GuanQia");
+        GuanQiaShu.text = "第" + (guanQia + 1) + "关";
 
         ShouYi_Text.text = "收益X" + GameData.Instance.Coefficient * 100+"%";
         JiaSu_Text.text = "加速X" + GameData.Instance.jiasuTemp * 100+"%";
@@ -209,9 +208,8 @@ public class UIManager : MonoBehaviour
 
     public void OnGetAirAwardClick(int index)
     {
-        int key = GameData.Instance.CarMaxLv;
         DropAwardModel model;
-        Store.Instance.DropDic.TryGetValue(key,out model);
+        Store.Instance.DropDic.TryGetValue(GameData.Instance.CarMaxLv, out model);
 
         if (index==1)
         {
@@ -225,17 +223,7 @@ public class UIManager : MonoBehaviour
                 // literals must stay identical to whatever label the airdrop panel sets.
                 if (AirPanel.transform.GetChild(0).GetChild(0).GetChild(1).GetComponent<Text>().text == "获得4辆赛车")
                 {
-                
-                    if (GameData.Instance.CarMaxLv<6)
-                    {
-                        Store.Instance.SpawnFourCars(model.dropvalue);
-
-                    }
-                    else
-                    {
-                        Store.Instance.SpawnFourCars(model.dropvalue);
-
-                    }
+                    Store.Instance.SpawnFourCars(model.dropvalue);
                 }
                 else if (AirPanel.transform.GetChild(0).GetChild(0).GetChild(1).GetComponent<Text>().text == "5倍收益60s")
                 {
@@ -275,19 +263,11 @@ public class UIManager : MonoBehaviour
         if (result == "True")
         {
 
-            int key = GameData.Instance.CarMaxLv;
             DropAwardModel model;
-            Store.Instance.DropDic.TryGetValue(key, out model);
+            Store.Instance.DropDic.TryGetValue(GameData.Instance.CarMaxLv, out model);
             if (AirPanel.transform.GetChild(0).GetChild(0).GetChild(1).GetComponent<Text>().text == "获得4辆赛车")
             {
-                if (GameData.Instance.CarMaxLv < 6)
-                {
-                    Store.Instance.SpawnFourCars(model.dropvalue);
-                }
-                else
-                {
-                    Store.Instance.SpawnFourCars(model.dropvalue);
-                }
+                Store.Instance.SpawnFourCars(model.dropvalue);
             }
             else if (AirPanel.transform.GetChild(0).GetChild(0).GetChild(1).GetComponent<Text>().text == "5倍收益60s")
             {
@@ -332,8 +312,7 @@ public class UIManager : MonoBehaviour
     /// </summary>
     public void ShowLevelUpAward()
     {
-        GameObject obj = LevelUpPanel;
-        obj.transform.GetChild(1).GetComponent<Text>().text = "" + GameData.Instance.MyLv;
+        LevelUpPanel.transform.GetChild(1).GetComponent<Text>().text = "" + GameData.Instance.MyLv;
         GoodModle model;
 
         // Rewards are keyed by MyLv-1, so reaching level 2 reads row 1. The amounts are cached in
@@ -342,8 +321,8 @@ public class UIManager : MonoBehaviour
 
         Upgold = model.awardcion;
         UpFee = (int)model.awardfee;
-        obj.transform.GetChild(2).GetChild(0).GetComponent<Text>().text = Store.GetFileSize(model.awardcion);
-        obj.transform.GetChild(3).GetChild(0).GetComponent<Text>().text = ""+ model.awardfee;
+        LevelUpPanel.transform.GetChild(2).GetChild(0).GetComponent<Text>().text = Store.GetFileSize(model.awardcion);
+        LevelUpPanel.transform.GetChild(3).GetChild(0).GetComponent<Text>().text = ""+ model.awardfee;
     }
 
     public void OnGetLevelUpAwardClick(int x)
@@ -791,18 +770,17 @@ public class UIManager : MonoBehaviour
 
     public bool OtherPanelActive()
     {
-        bool IsActive=false;
         for (int i = 0; i < AllUIPanel.Length; i++)
         {
             if (AllUIPanel[i].activeSelf)
             {
                 // The first active panel returns true. An empty AllUIPanel returns false, and a
                 // null entry would throw.
-                return IsActive=true;
+                return true;
             }
         }
 
-        return IsActive;
+        return false;
     }
 
     public void openExitGamePanel()
