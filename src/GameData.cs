@@ -137,7 +137,6 @@ public class GameData : MonoBehaviour
         {
             PlayerPrefs.SetInt("Diam", 0);
         }
-            isPause = true;
 
     }
     /// <summary>
@@ -207,8 +206,8 @@ public class GameData : MonoBehaviour
 
                 #endregion
 
-                // Clearing ison makes Update show the offline panel once MainScene is active.
-                ison = false;
+                // Clearing offLineShown makes Update show the offline panel once MainScene is active.
+                offLineShown = false;
             }
             else
             {
@@ -236,7 +235,7 @@ public class GameData : MonoBehaviour
 
             PlayerPrefs.SetInt("voice", 0);
             // On first launch there is no offline period, so the panel is suppressed.
-            ison = true;
+            offLineShown = true;
 
         }
         // Kept across scene loads so the earnings timers and counters continue in the Game scene.
@@ -246,19 +245,19 @@ public class GameData : MonoBehaviour
         JiaSuTime = 2;
     }
 
-    bool ison;
+    bool offLineShown;
     float time;
     float time2;
     public bool IsSpawnJumpText;//动画是否在播放，挨个播放很丑
     private void Update()
     {
         #region 上次离线加速
-        if (ison == false)
+        if (offLineShown == false)
         {
             if (SceneManager.GetActiveScene().name== "MainScene")
             {
                 UIManager.Instance.OffLinePanel();
-                ison = true;
+                offLineShown = true;
             }
            
         }
@@ -319,21 +318,21 @@ public class GameData : MonoBehaviour
     #region 初始化表
     void InitLevel()
     {
-        TextAsset tetxAsset = Resources.Load("PeiZhi/Rolevalue") as TextAsset;
-        if (tetxAsset == null)//没有加载到内容
+        TextAsset textAsset = Resources.Load("PeiZhi/Rolevalue") as TextAsset;
+        if (textAsset == null)//没有加载到内容
         {
             return;
         }
-        InitData.goodsData = JsonMapper.ToObject<GoodData>(tetxAsset.text); //具体的数据     
+        InitData.goodsData = JsonMapper.ToObject<GoodData>(textAsset.text); //具体的数据     
     }
     void Initzhuanpan()
     {
-        TextAsset tetxAsset = Resources.Load("PeiZhi/zhuanpan") as TextAsset;
-        if (tetxAsset == null)//没有加载到内容
+        TextAsset textAsset = Resources.Load("PeiZhi/zhuanpan") as TextAsset;
+        if (textAsset == null)//没有加载到内容
         {        
             return;
         }
-        InitData.rotaData = JsonMapper.ToObject<RotaData>(tetxAsset.text); //具体的数据     
+        InitData.rotaData = JsonMapper.ToObject<RotaData>(textAsset.text); //具体的数据     
     }
 
     void Initshezhi()
@@ -350,12 +349,12 @@ public class GameData : MonoBehaviour
     /// </summary>
     void InitAllCar()
     {
-        TextAsset tetxAsset = Resources.Load("PeiZhi/CarIndex") as TextAsset;
-        if (tetxAsset == null)//没有加载到内容
+        TextAsset textAsset = Resources.Load("PeiZhi/CarIndex") as TextAsset;
+        if (textAsset == null)//没有加载到内容
         {
             return;
         }
-        InitData.allCarData = JsonMapper.ToObject<AllCarData>(tetxAsset.text); //具体的数据     
+        InitData.allCarData = JsonMapper.ToObject<AllCarData>(textAsset.text); //具体的数据     
 
     }
     /// <summary>
@@ -373,12 +372,12 @@ public class GameData : MonoBehaviour
     }
     void InitDropAward()
     {
-        TextAsset tetxAsset = Resources.Load("PeiZhi/DropAward") as TextAsset;
-        if (tetxAsset == null)//没有加载到内容
+        TextAsset textAsset = Resources.Load("PeiZhi/DropAward") as TextAsset;
+        if (textAsset == null)//没有加载到内容
         {        
             return;
         }
-        InitData.dropAward = JsonMapper.ToObject<DropAwardData>(tetxAsset.text); //具体的数据     
+        InitData.dropAward = JsonMapper.ToObject<DropAwardData>(textAsset.text); //具体的数据     
               
     }
     /// <summary>
@@ -386,12 +385,12 @@ public class GameData : MonoBehaviour
     /// </summary>
     void InitCarName()
     {
-        TextAsset tetxAsset = Resources.Load("PeiZhi/CarName") as TextAsset;
-        if (tetxAsset == null)//没有加载到内容
+        TextAsset textAsset = Resources.Load("PeiZhi/CarName") as TextAsset;
+        if (textAsset == null)//没有加载到内容
         {           
             return;
         }
-        InitData.carNameData = JsonMapper.ToObject<CarNameData>(tetxAsset.text); //具体的数据     
+        InitData.carNameData = JsonMapper.ToObject<CarNameData>(textAsset.text); //具体的数据     
               
     }
     void InitCarIndex()
@@ -429,14 +428,14 @@ public class GameData : MonoBehaviour
     /// <returns></returns>
     public float XpProgress()
     {
-        float a = 0;
-        GoodModle st;
+        float progress = 0;
+        GoodModle model;
         // Returns 0 when the level has no shop row; a 0 exp in that row gives infinity or NaN.
-        if (Store.Instance.ShopDic.TryGetValue(MyLv, out st))
+        if (Store.Instance.ShopDic.TryGetValue(MyLv, out model))
         {
-            a = (float)(NowXP / st.exp);
+            progress = (float)(NowXP / model.exp);
         }
-        return a;
+        return progress;
     }
     #endregion
 
@@ -530,11 +529,11 @@ public class GameData : MonoBehaviour
         //先获取  后创建
         GetSaveData();
         // CreateText overwrites the file. If the write throws, the writer is never closed.
-        StreamWriter sw2 = new FileInfo(JsonPath()).CreateText();
+        StreamWriter writer = new FileInfo(JsonPath()).CreateText();
         string input = JsonMapper.ToJson(InitData.jsonGameData);             //将存储的数据作为JSON输出
-        sw2.WriteLine(input);
-        sw2.Close();
-        sw2.Dispose();
+        writer.WriteLine(input);
+        writer.Close();
+        writer.Dispose();
         //首次游戏加载体验
         if (!PlayerPrefs.HasKey("First"))
         {
