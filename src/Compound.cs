@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// </summary>
 public class Compound : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDragHandler
 {
-    private Transform            canvas     , orginalParent;
+    private Transform            canvas     , originalParent;
     private CanvasGroup          cv         ;
     private Vector3              offset ;
     public  GameObject           CompoundCar;
@@ -48,7 +48,7 @@ public class Compound : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDrag
             transform.position.z);
         // Mine marks the dragged object so IsCompound can reject a drop onto itself.
         Mine = this.gameObject;
-        orginalParent = transform.parent;
+        originalParent = transform.parent;
         // Reparent to the panel while dragging so the car draws above the grid cells.
         transform.SetParent(canvas);
         // Keeps the grab point under the finger: without the offset the car would snap its pivot
@@ -74,7 +74,7 @@ public class Compound : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDrag
         // Dropped over nothing: return to the original slot and re-enable raycasts at once.
         if (eventData.pointerEnter == null)
         {
-            transform.SetParent(orginalParent);
+            transform.SetParent(originalParent);
             transform.localPosition = Vector3.zero;
             cv.blocksRaycasts = true;
             return;
@@ -85,7 +85,7 @@ public class Compound : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDrag
         // anything else snaps back.
         if (!thisTran.CompareTag("item") && !thisTran.CompareTag("cell")&& !thisTran.CompareTag("remove"))
         {
-            transform.SetParent(orginalParent);
+            transform.SetParent(originalParent);
             transform.localPosition = Vector3.zero;
             cv.blocksRaycasts = true;
             return;
@@ -96,7 +96,7 @@ public class Compound : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDrag
         if (int.Parse(transform.GetChild(0).GetChild(0).GetComponent<Text>().text)>=30)
         {
             Store.Instance.SpawnIndexText("已是最高等级");
-            transform.SetParent(orginalParent);
+            transform.SetParent(originalParent);
             transform.localPosition = Vector3.zero;
             cv.blocksRaycasts = true;
             return;
@@ -105,48 +105,48 @@ public class Compound : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDrag
         switch (thisTran.tag)
         {
             case "item":
-                Transform    ParenTran =thisTran.parent ;
+                Transform    parentTran =thisTran.parent ;
                 // IsCompound destroys the target car on a match, so from here the target is gone
                 // and only the new car remains.
                 if (IsCompound(transform, thisTran))
                 {
-                    SpawnEffects.Instance.SpawnClickBoxEffect(ParenTran);
+                    SpawnEffects.Instance.SpawnClickBoxEffect(parentTran);
                     
                     GameObject cb =
-                        Instantiate(CompoundCar, ParenTran.transform);
-                    // Instantiate already parents under ParenTran; the SetParent repeats it.
-                    cb.transform.SetParent(ParenTran.transform);
+                        Instantiate(CompoundCar, parentTran);
+                    // Instantiate already parents under parentTran; the SetParent repeats it.
+                    cb.transform.SetParent(parentTran);
                     cb.transform.localPosition = Vector3.zero;  
                     
                     // New level is the dragged level plus one, e.g. two Lv.5 cars give Lv.6.
-                    int    Index        =  int.Parse(transform.GetChild(0)
+                    int    newLv        =  int.Parse(transform.GetChild(0)
                         .GetChild(0).GetComponent<Text>().text)+1;
                     
 
                     GoodModle modle;
-                    Store.Instance.ShopDic.TryGetValue(Index,out modle);
-                    int          index1       = modle.artid;
-                    Sprite      Sp          = Resources.Load<Sprite>("UI/"+index1);
+                    Store.Instance.ShopDic.TryGetValue(newLv,out modle);
+                    int          artId       = modle.artid;
+                    Sprite      Sp          = Resources.Load<Sprite>("UI/"+artId);
                     bool flag = false;
                     // First time this level is reached: show the new car panel, select the new
                     // level and count it as a notable event for the sound below.
-                    if (Index > PlayerPrefs.GetInt("CarMaxLv"))
+                    if (newLv > PlayerPrefs.GetInt("CarMaxLv"))
                     {
                         panel.SetActive(true);
                         DropAwardModel DropModle;
-                        Store.Instance.DropDic.TryGetValue(Index,out DropModle);
+                        Store.Instance.DropDic.TryGetValue(newLv,out DropModle);
                         panel.transform.GetChild(0).GetChild(3)
-                            .GetComponent<Text>().text = "Lv."+Index;
+                            .GetComponent<Text>().text = "Lv."+newLv;
                         panel.transform.GetChild(4)
                             .GetComponent<Text>().text = "X"+DropModle.unlockvalue;
                         panel.transform.GetChild(0).GetChild(0)
                             .GetComponent<Image>().sprite = Sp;
                         CarNameModel nameModle;
-                        GameData.Instance.AllCarName.TryGetValue(Index,out nameModle);
+                        GameData.Instance.AllCarName.TryGetValue(newLv,out nameModle);
                         panel.transform.GetChild(0).GetChild(4)
                                 .GetComponent<Text>().text = nameModle.carname;
-                        PlayerPrefs.SetInt("ChoseCarLv",Index);
-                        GameManager.Instance.OnChoesCarClick(Index);
+                        PlayerPrefs.SetInt("ChoseCarLv",newLv);
+                        GameManager.Instance.OnChoesCarClick(newLv);
                         flag = true;
                     }
 
@@ -167,7 +167,7 @@ public class Compound : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDrag
                     {
                         AudioController.Instance.playAudioClick(8);
                     }
-                    cb.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = ""+Index;
+                    cb.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = ""+newLv;
                     cb.GetComponent<Image>().sprite = Sp;
                     // The new car blocks raycasts at once and again after the 0.1 s delay.
                     cb.GetComponent<Compound>().InvokeBlocks();
@@ -181,7 +181,7 @@ public class Compound : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDrag
                     // original slot.
                     transform.SetParent(thisTran.parent);
                     transform.localPosition = Vector3.zero;
-                    thisTran.SetParent(orginalParent);
+                    thisTran.SetParent(originalParent);
                     thisTran.localPosition = Vector3.zero;
                 }
 
@@ -196,36 +196,36 @@ public class Compound : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDrag
                     {
                         SpawnEffects.Instance.SpawnClickBoxEffect(thisTran);
                         GameObject cb =
-                            Instantiate(CompoundCar, thisTran.transform);
-                        cb.transform.SetParent(thisTran.transform);
+                            Instantiate(CompoundCar, thisTran);
+                        cb.transform.SetParent(thisTran);
                         cb.transform.localPosition = Vector3.zero;
 
-                        int    Index         = 
+                        int    newLv         = 
                             int.Parse(transform.GetChild(0).GetChild(0)
                                 .GetComponent<Text>().text)+1;
 
                         GoodModle modle;
-                        Store.Instance.ShopDic.TryGetValue(Index, out modle);
-                        int          index1       = modle.artid;
-                        Sprite       Sp            = Resources.Load<Sprite>("UI/"+index1);
+                        Store.Instance.ShopDic.TryGetValue(newLv, out modle);
+                        int          artId       = modle.artid;
+                        Sprite       Sp            = Resources.Load<Sprite>("UI/"+artId);
                         bool flag = false;
-                        if (Index > PlayerPrefs.GetInt("CarMaxLv"))
+                        if (newLv > PlayerPrefs.GetInt("CarMaxLv"))
                         {
                             panel.SetActive(true);
                             DropAwardModel DropModle;
-                            Store.Instance.DropDic.TryGetValue(Index,out DropModle);
+                            Store.Instance.DropDic.TryGetValue(newLv,out DropModle);
                             panel.transform.GetChild(0).GetChild(3)
-                                .GetComponent<Text>().text = "Lv."+Index;
+                                .GetComponent<Text>().text = "Lv."+newLv;
                             panel.transform.GetChild(4)
                                 .GetComponent<Text>().text = "X"+DropModle.unlockvalue;
                             panel.transform.GetChild(0).GetChild(0)
                                 .GetComponent<Image>().sprite = Sp;
                             CarNameModel nameModle;
-                            GameData.Instance.AllCarName.TryGetValue(Index,out nameModle);
+                            GameData.Instance.AllCarName.TryGetValue(newLv,out nameModle);
                             panel.transform.GetChild(0).GetChild(4)
                                 .GetComponent<Text>().text = nameModle.carname;
-                            PlayerPrefs.SetInt("ChoseCarLv",Index);
-                            GameManager.Instance.OnChoesCarClick(Index);
+                            PlayerPrefs.SetInt("ChoseCarLv",newLv);
+                            GameManager.Instance.OnChoesCarClick(newLv);
                             flag = true;
                         }
                         AddExp(otherTran);
@@ -241,7 +241,7 @@ public class Compound : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDrag
                         {
                             AudioController.Instance.playAudioClick(8);
                         }
-                        cb.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = ""+Index;
+                        cb.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = ""+newLv;
                         cb.GetComponent<Image>().sprite = Sp;
                         cb.transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
                         cb.GetComponent<Compound>().InvokeBlocks();
@@ -252,7 +252,7 @@ public class Compound : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDrag
                     }
                     else
                     {
-                        otherTran.SetParent(orginalParent);
+                        otherTran.SetParent(originalParent);
                         this.transform.SetParent(thisTran);
                         transform.localPosition = Vector3.zero;
                         otherTran.localPosition = Vector3.zero;
@@ -265,13 +265,13 @@ public class Compound : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDrag
                 }
                 break;
             case "remove":
-                SpawnEffects.Instance.SpawnDestoryEffect(thisTran.transform);
+                SpawnEffects.Instance.SpawnDestoryEffect(thisTran);
                 AudioController.Instance.playAudioClick(11);
                 // Removing a car destroys it with no refund here.
                 Destroy(this.gameObject);
                 break;
             default:
-                transform.SetParent(orginalParent);
+                transform.SetParent(originalParent);
                 break;
         }
 
@@ -293,10 +293,10 @@ public class Compound : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDrag
     /// </summary>
     public void InvokeBlocks()
     { 
-        Invoke("ChangeBlicks",0.1f);
+        Invoke("ChangeBlocks",0.1f);
     }
 
-    private void ChangeBlicks()
+    private void ChangeBlocks()
     {
          cv.blocksRaycasts = true;
     }
@@ -306,25 +306,25 @@ public class Compound : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDrag
     /// </summary>
     public bool IsCompound(Transform my,Transform you)
     {
-        bool Isbool = false;
+        bool matched = false;
         if (you.tag == "item"||you.tag == "cell")
             if (my.GetChild(0).GetChild(0).GetComponent<Text>().text ==you.GetChild(0).GetChild(0).GetComponent<Text>().text)
             {
                 if (you.gameObject!=Mine)
                 {
-                    Isbool = true;
+                    matched = true;
                     Destroy(you.gameObject);
                 }
                 else
                 {
-                    Isbool = false;
+                    matched = false;
                     AudioController.Instance.playAudioClick(2);
-                    my.gameObject.transform.SetParent(orginalParent);
+                    my.gameObject.transform.SetParent(originalParent);
                     my.localPosition = Vector3.zero;
                 }
                 
             }
-        return Isbool;
+        return matched;
     }
     
     public void AddExp(Transform my)
@@ -339,10 +339,10 @@ public class Compound : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDrag
 
     public void spawnJump()
     {
-        int    Index   = int.Parse(transform.GetChild(0).GetChild(0)
+        int    lv   = int.Parse(transform.GetChild(0).GetChild(0)
             .GetComponent<Text>().text);
         GoodModle modle;
-        Store.Instance.ShopDic.TryGetValue(Index,out modle);
+        Store.Instance.ShopDic.TryGetValue(lv,out modle);
         // Income shown is the model's makecoin, formatted by Store.GetFileSize.
         string    coin  = Store.GetFileSize(modle.makecoin);
         GameObject go   = Instantiate(Store.Instance.textJump, transform);
