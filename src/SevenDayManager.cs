@@ -161,9 +161,9 @@ public class SevenDayManager : MonoBehaviour
     /// </summary>
     public void dimaFly()
     {
-        GameObject  halfstart = Instantiate(diamfly, GameObject.Find("Canvas").transform);
-        halfstart.transform.position = this.transform.position;
-        IsFlyOver fs = halfstart.GetComponent<IsFlyOver>();
+        GameObject diam = Instantiate(diamfly, GameObject.Find("Canvas").transform);
+        diam.transform.position = this.transform.position;
+        IsFlyOver fs = diam.GetComponent<IsFlyOver>();
         fs.index = i;
         fs.Target = dimPos;
         fs.difference = 1;
@@ -244,13 +244,13 @@ public class SevenDayManager : MonoBehaviour
     public double GetTime()
     {
         var SubTime = GetTimeSpan(StringToDateTime(PlayerPrefs.GetString("LastTime")), System.DateTime.Now);
-        double flags = Math.Floor(SubTime.TotalSeconds);
+        double seconds = Math.Floor(SubTime.TotalSeconds);
         // Offline time is capped at 30 minutes, i.e. 1800 seconds.
-        if (flags >= 30*60)
+        if (seconds >= 30*60)
         {
-            flags = 30 * 60;
+            seconds = 30 * 60;
         }
-        return flags;
+        return seconds;
     }
     /// <summary>
     /// 记录退出之前的时间
