@@ -30,7 +30,7 @@ public class RotateAward : MonoBehaviour
         Instance = this;
     }
 
-    private bool canSpawnEfect;
+    private bool canSpawnEffect;
     /// <summary>
     /// Applies a refill that came due while the game was closed before FreeCount is read, so the
     /// button shows the refilled count at once.
@@ -115,10 +115,10 @@ public class RotateAward : MonoBehaviour
     {
         // Set only by the 5x income and speed-up outcomes, so the gold burst plays once, when the
         // award panel closes.
-        if (canSpawnEfect)
+        if (canSpawnEffect)
         {
             SpawnEffects.Instance.SpawnManyGold();
-            canSpawnEfect = false;
+            canSpawnEffect = false;
         }
         AudioController.Instance.playAudioClick(2);
         ShowAwardPanel.SetActive(false);
@@ -131,9 +131,8 @@ public class RotateAward : MonoBehaviour
     {
         // DropDic may lack the current max level; awardmodel is then null, and only the free-cars
         // outcome reads it.
-        int MaxCarlevel = GameData.Instance.CarMaxLv;
         DropAwardModel awardmodel;
-        Store.Instance.DropDic.TryGetValue(MaxCarlevel, out awardmodel);
+        Store.Instance.DropDic.TryGetValue(GameData.Instance.CarMaxLv, out awardmodel);
         if (x == 0)
         {
             if (GameData.Instance.DiamondCount >= 5)
@@ -144,11 +143,11 @@ public class RotateAward : MonoBehaviour
                     IsRota = false;
                     // Range(0,100) gives 0..99, so the branches give 4%, 30%, 4%, 30%, 2% and 30%
                     // for slots 1 to 6.
-                    int i = UnityEngine.Random.Range(0, 100);
+                    int roll = UnityEngine.Random.Range(0, 100);
 
                     int rotaAnglecount = 0;
                     int totalangle = 0;
-                    if (i<4)
+                    if (roll<4)
                     {
                         //4小时
                         rotaAnglecount = 1;
@@ -158,7 +157,7 @@ public class RotateAward : MonoBehaviour
                         totalangle = 720 + 60*rotaAnglecount;
                         GameData.Instance.MyMoney+=GameData.Instance.CarMoney*7200;                    
                     }
-                    else if (i<34)
+                    else if (roll<34)
                     {
                         
                         //免费下车
@@ -167,7 +166,7 @@ public class RotateAward : MonoBehaviour
                         Store.Instance.SpawnFourCars(awardmodel.dropvalue);
                         
                     }
-                    else if (i<38)
+                    else if (roll<38)
                     {
                         //钻石
                         rotaAnglecount = 3;
@@ -176,23 +175,23 @@ public class RotateAward : MonoBehaviour
                         
                     }
                     
-                    else if (i<68)
+                    else if (roll<68)
                     {
                         rotaAnglecount = 4;
                         totalangle = 720 + 60 * rotaAnglecount;
                         GameData.Instance.Coefficient = 5;
                         GameData.Instance.CoeCount++;
-                        canSpawnEfect = true;
+                        canSpawnEffect = true;
                         
                     }
-                    else if (i<70)
+                    else if (roll<70)
                     {
                         rotaAnglecount = 5;
                         totalangle = 720 + 60 * rotaAnglecount;
                         GameData.Instance.MyMoney += GameData.Instance.CarMoney * 43200;
                         
                     }
-                    else if (i<100)
+                    else if (roll<100)
                     {
                         rotaAnglecount = 6;
                         totalangle = 720 + 60 * rotaAnglecount;
@@ -202,7 +201,7 @@ public class RotateAward : MonoBehaviour
                         {
                             GameData.Instance.JiaSuLongTime = 1500;
                         }
-                        canSpawnEfect = true;
+                        canSpawnEffect = true;
                         
                     }                    
                     // The reward is granted before the tween starts; the closure only shows the
@@ -249,9 +248,8 @@ public class RotateAward : MonoBehaviour
 
         if (result == "True")
         {
-            int MaxCarlevel = GameData.Instance.CarMaxLv;
             DropAwardModel awardmodel;
-            Store.Instance.DropDic.TryGetValue(MaxCarlevel, out awardmodel);
+            Store.Instance.DropDic.TryGetValue(GameData.Instance.CarMaxLv, out awardmodel);
             AudioController.Instance.playAudioClick(2);
             // Tested on the cached field before the stored count is reloaded, so a callback with
             // no free spins left plays the click but grants nothing.
@@ -267,18 +265,18 @@ public class RotateAward : MonoBehaviour
             RecoverFree();
             PlayerPrefs.SetFloat("FreeCount", FreeCount);
             IsRota = false;
-            int i = UnityEngine.Random.Range(0, 100);
+            int roll = UnityEngine.Random.Range(0, 100);
 
             int rotaAnglecount = 0;
             int totalangle = 0;
-            if (i < 4)
+            if (roll < 4)
             {
                 //4小时
                 rotaAnglecount = 1;
                 totalangle = 720 + 60 * rotaAnglecount;
                 GameData.Instance.MyMoney += GameData.Instance.CarMoney * 7200;
             }
-            else if (i < 34)
+            else if (roll < 34)
             {
 
                 //免费下车
@@ -287,7 +285,7 @@ public class RotateAward : MonoBehaviour
                 Store.Instance.SpawnFourCars(awardmodel.dropvalue);
 
             }
-            else if (i < 38)
+            else if (roll < 38)
             {
                 //钻石
                 rotaAnglecount = 3;
@@ -296,22 +294,22 @@ public class RotateAward : MonoBehaviour
 
             }
 
-            else if (i < 68)
+            else if (roll < 68)
             {
                 rotaAnglecount = 4;
                 totalangle = 720 + 60 * rotaAnglecount;
                 GameData.Instance.Coefficient = 5;
                 GameData.Instance.CoeCount++;
-                canSpawnEfect = true;
+                canSpawnEffect = true;
             }
-            else if (i < 70)
+            else if (roll < 70)
             {
                 rotaAnglecount = 5;
                 totalangle = 720 + 60 * rotaAnglecount;
                 GameData.Instance.MyMoney += GameData.Instance.CarMoney * 43200;
 
             }
-            else if (i < 100)
+            else if (roll < 100)
             {
                 rotaAnglecount = 6;
                 totalangle = 720 + 60 * rotaAnglecount;
@@ -320,7 +318,7 @@ public class RotateAward : MonoBehaviour
                 {
                     GameData.Instance.JiaSuLongTime = 1500;
                 }
-                canSpawnEfect = true;
+                canSpawnEffect = true;
             }
             // Counts toward a daily task; the task panel is rebuilt so its progress shows at once.
             PlayerPrefs.SetInt("Today_GeuFastmoneyCount", PlayerPrefs.GetInt("Today_GeuFastmoneyCount") + 1);
