@@ -219,14 +219,13 @@ public class StartUI : MonoBehaviour {
     /// </summary>
     public void OnBackMainSceneClick(int x)
     {
-        int num = 0;
         AudioController.Instance.playAudioClick(5);
         if (x == 0)
         {
 
             GameData.Instance.DiamondCount += 2 + GameController.Instance.BreakSnowManCount;
-            num = 2 + GameController.Instance.BreakSnowManCount;
-            PlayerPrefs.SetInt("Diam", num);
+            int diam = 2 + GameController.Instance.BreakSnowManCount;
+            PlayerPrefs.SetInt("Diam", diam);
             StartCor();
         }
         else
@@ -244,10 +243,9 @@ public class StartUI : MonoBehaviour {
     {
         if (result == "True")
         {
-            int num = 0;
             GameData.Instance.DiamondCount += (2 + GameController.Instance.BreakSnowManCount) * 3;
-            num = (2 + GameController.Instance.BreakSnowManCount) * 3;
-            PlayerPrefs.SetInt("Diam", num);
+            int diam = (2 + GameController.Instance.BreakSnowManCount) * 3;
+            PlayerPrefs.SetInt("Diam", diam);
 
             StartCor();
             
