@@ -106,8 +106,8 @@ public class TaskManager : MonoBehaviour {
             {
                 if (ss[i] != "")
                 {
-                    int num = int.Parse(ss[i]);
-                    if (index == num)
+                    int taskIndex = int.Parse(ss[i]);
+                    if (index == taskIndex)
                     {
                         IsFin = true;
                         break;
@@ -131,8 +131,8 @@ public class TaskManager : MonoBehaviour {
     {
         // Task 1 is levels cleared minus today's success count. It is a float so the division
         // below keeps fractions, e.g. 5 - 3 = 2 gives 0.667.
-        float i = PlayerPrefs.GetInt("GuanQia") - PlayerPrefs.GetInt("Today_SuccessCount");
-        if (i >= 3)
+        float cleared = PlayerPrefs.GetInt("GuanQia") - PlayerPrefs.GetInt("Today_SuccessCount");
+        if (cleared >= 3)
         {
             t1_slider.value = 1f;
             if (!IsFinishTask(0))
@@ -150,7 +150,7 @@ public class TaskManager : MonoBehaviour {
         }
         else
         {
-            t1_slider.value = i / 3f;
+            t1_slider.value = cleared / 3f;
         }
 
         if (PlayerPrefs.GetFloat("Today_ReLiveCount") >= 3)
