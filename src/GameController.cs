@@ -63,22 +63,22 @@ public class GameController : MonoBehaviour
         Now_Road = Instantiate(road);
         for (int i = 0; i < Now_Road.transform.childCount; i++)
         {
-            MeshCollider meshCollider1 = Now_Road.transform.GetChild(i).GetComponent<MeshCollider>();
+            MeshCollider meshCollider = Now_Road.transform.GetChild(i).GetComponent<MeshCollider>();
             // Every child except the last is ordinary track.
             if (i != Now_Road.transform.childCount - 1)
             {
                 Now_Road.transform.GetChild(i).GetComponent<MeshRenderer>().material = AllMaterials[(PlayerPrefs.GetInt("GuanQia") + 1) % AllMaterials.Length];//根据赛道赋材质
-                meshCollider1.skinWidth = 0f;
-                meshCollider1.sharedMesh = Now_Road.transform.GetChild(i).GetComponent<MeshFilter>().mesh;//赋模型
+                meshCollider.skinWidth = 0f;
+                meshCollider.sharedMesh = Now_Road.transform.GetChild(i).GetComponent<MeshFilter>().mesh;//赋模型
                 // Only "lu01_0" mesh instances get convex colliders; every other piece uses the
                 // exact mesh.
                 if (Now_Road.transform.GetChild(i).GetComponent<MeshFilter>().mesh.name != "lu01_0 Instance")
                 {
-                    meshCollider1.convex = false;
+                    meshCollider.convex = false;
                 }
                 else
                 {
-                    meshCollider1.convex = true;
+                    meshCollider.convex = true;
                 }
             }
             // The last child becomes the finish. Its Direct is set to "Z" so it differs from "H".
@@ -120,8 +120,8 @@ public class GameController : MonoBehaviour
         CarModel carmodel;
         // If the chosen level has no entry, carmodel stays null and the next line throws.
         GameData.Instance.Allcar.TryGetValue(PlayerPrefs.GetInt("ChoseCarLv"), out carmodel);
-        GameObject cars = Resources.Load("Prefabs/GameCar/m3_Sled" + carmodel.level) as GameObject;
-        car = Instantiate(cars);
+        GameObject carPrefab = Resources.Load("Prefabs/GameCar/m3_Sled" + carmodel.level) as GameObject;
+        car = Instantiate(carPrefab);
         Vector3 size = pos.GetComponent<Collider>().bounds.size;
         // Puts the car half the piece's width along -x and half its depth along +z, assuming the
         // road sits at the origin as set above.
@@ -139,8 +139,8 @@ public class GameController : MonoBehaviour
         }
         else
         {
-            int gouan = PlayerPrefs.GetInt("GuanQia") + 1;
-            GetCarSpeed(moveChild, gouan);
+            int guan = PlayerPrefs.GetInt("GuanQia") + 1;
+            GetCarSpeed(moveChild, guan);
         }
         // Percent values are divided by 100, so 50 becomes 0.5. Gravity is used as stored.
         moveChild.Deceleration = (float)(carmodel.jiansu / 100);
@@ -248,10 +248,10 @@ public class GameController : MonoBehaviour
             // shown.
             float currentPos = Mathf.Abs(car.transform.position.x) + Mathf.Abs(car.transform.position.z);
             float winPos = Mathf.Abs(WinRoad.position.x) + Mathf.Abs(WinRoad.position.z);
-            float result2 = currentPos / winPos;
-            if (Mathf.Ceil(result2 * 100) <= 100)
+            float progress = currentPos / winPos;
+            if (Mathf.Ceil(progress * 100) <= 100)
             {
-                StartUI.Instance.ProgressText.text = Mathf.Ceil(result2 * 100) + "%";
+                StartUI.Instance.ProgressText.text = Mathf.Ceil(progress * 100) + "%";
             }
             GameData.Instance.Today_ReLiveCount++;
             PlayerPrefs.SetFloat("Today_ReLiveCount", GameData.Instance.Today_ReLiveCount);
