@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 public class AniController : MonoBehaviour
 {
     Animator animator;
-    float a;
+    float idleTime;
     // Start is called before the first frame update
     void Start()
     {
@@ -30,12 +30,12 @@ public class AniController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        a += Time.deltaTime;
+        idleTime += Time.deltaTime;
         // Every 10 s the idle change is triggered; test() clears it.
-        if (a > 10)
+        if (idleTime > 10)
         {
             Idle1ToIdle(true);
-            a = 0;
+            idleTime = 0;
         }
     }
     /// <summary>

@@ -9,10 +9,10 @@ public class ClickTwiceToQuitApp : MonoBehaviour
         // The back key only acts in MainScene.
         if (SceneManager.GetActiveScene().name == "MainScene")
         {
-            EixtDetection();
+            ExitDetection();
         }
     }
-    void EixtDetection()
+    void ExitDetection()
     {
         //判断用户是否点击了“返回键”  
         if (Input.GetKeyDown(KeyCode.Escape))

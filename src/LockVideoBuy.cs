@@ -11,13 +11,13 @@ public class LockVideoBuy : MonoBehaviour {
         Instance = this;
     }
 
-    float Kuan;
-    float Space;
+    float cellHeight;
+    float spacing;
 
     private void Start()
     {
-        Kuan = transform.GetComponent<GridLayoutGroup>().cellSize.y;
-        Space = transform.GetComponent<GridLayoutGroup>().spacing.y;
+        cellHeight = transform.GetComponent<GridLayoutGroup>().cellSize.y;
+        spacing = transform.GetComponent<GridLayoutGroup>().spacing.y;
 
     }
 
@@ -27,7 +27,7 @@ public class LockVideoBuy : MonoBehaviour {
         {
             // Scrolls so row CarMaxLv - 9 is at the top, e.g. level 15 with cell 100 and spacing
             // 10 gives 6 * 110 = 660.
-            transform.localPosition = new Vector3(transform.localPosition.x,( GameData.Instance.CarMaxLv-7-2)* (Kuan+Space));
+            transform.localPosition = new Vector3(transform.localPosition.x,( GameData.Instance.CarMaxLv-7-2)* (cellHeight+spacing));
         }
     }
 }

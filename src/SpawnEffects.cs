@@ -21,7 +21,7 @@ public class SpawnEffects : MonoBehaviour
     public bool IsDownGold;
     public GameObject DropGlodEffect;
     private float Point = 20;
-    private float dowmTime;
+    private float downTime;
 
     public static SpawnEffects Instance;
 
@@ -38,12 +38,12 @@ public class SpawnEffects : MonoBehaviour
     {
         if (IsDownGold == true)
         {
-            dowmTime += Time.deltaTime;
-            if (dowmTime >= Point)
+            downTime += Time.deltaTime;
+            if (downTime >= Point)
             {
                 StopGold();
                 IsDownGold = false;
-                dowmTime = 0;
+                downTime = 0;
                 Point = 20;
             }
         }
@@ -118,7 +118,7 @@ public class SpawnEffects : MonoBehaviour
     /// </summary>
     public void SpawnDestoryEffect(Transform pos)
     {
-        GameObject effect = Instantiate(RemoveEff) as GameObject;
+        GameObject effect = Instantiate(RemoveEff);
         effect.transform.position = pos.position;
         Destroy(effect, 2);
     }
