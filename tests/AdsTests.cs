@@ -6,7 +6,7 @@ using static Tests.Session;
 
 namespace Tests
 {
-    /// <summary>J28/J29 in MainScene: every ad button asks the Android side and pauses; the reply resumes the game.</summary>
+    /// <summary>Ads and analytics in MainScene: every ad button asks the Android side and pauses; the reply resumes the game.</summary>
     public class AdsTests
     {
         /// <summary>Brings a session to the ad button of the named ad; returns the button and what its reward raises.</summary>

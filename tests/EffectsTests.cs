@@ -6,7 +6,7 @@ using static Tests.Session;
 
 namespace Tests
 {
-    /// <summary>J30 in MainScene: effects and helpers do their part where the scene uses them.</summary>
+    /// <summary>Effects and helpers in MainScene do their part where the scene uses them.</summary>
     public class EffectsTests
     {
         [Fact]

@@ -9,11 +9,11 @@ using static Tests.Session;
 
 namespace Tests
 {
-    /// <summary>The loading screen and MainScene jobs (J1-J21), each run as a player runs it.</summary>
+    /// <summary>The loading screen and MainScene jobs, each run as a player runs it.</summary>
     public class MainSceneTests
     {
         [Fact]
-        public void J01_LoadingFillsThenAKeyOpensTheBoard()
+        public void LoadingFillsThenAKeyOpensTheBoard()
         {
             var s = new Session();
             s.Run("frames 300", "key Space", "frames 2");
@@ -27,7 +27,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J02_FirstLaunchGivesStartingMoneyACarAndTheFingers()
+        public void FirstLaunchGivesStartingMoneyACarAndTheFingers()
         {
             var s = new Session().ToMain();
             Assert.Equal(Store.Instance.GetShezhi(4), GameData.Instance.MyMoney);
@@ -44,7 +44,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J03_IncomeEveryTwoSecondsWithPopUps()
+        public void IncomeEveryTwoSecondsWithPopUps()
         {
             var s = new Session().ToMain();
             double start = GameData.Instance.MyMoney;
@@ -61,7 +61,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J04_FastBuyPricesGrowBoxesOpenAndAFullBoardSaysSo()
+        public void FastBuyPricesGrowBoxesOpenAndAFullBoardSaysSo()
         {
             var s = new Session(null, Returning(("NowMoney", "f:1000"), ("Count1", "i:1")));
             s.ToMain(keepOffline: true);
@@ -84,7 +84,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J05_ShopRowsSellByCoinsAndDiamonds()
+        public void ShopRowsSellByCoinsAndDiamonds()
         {
             var s = new Session(null, Returning(("NowMoney", "f:1000"), ("CarMaxLv", "i:4"), ("CarPortCount", "i:5"), ("Diam", "i:20")));
             s.ToMain().Run("click Canvas/ShopBtn");
@@ -107,7 +107,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J05_ACoinRowOpensOnceMoneyCoversThePriceItShowsAndCharges()
+        public void ACoinRowOpensOnceMoneyCoversThePriceItShowsAndCharges()
         {
             var s = new Session(null, Returning(("Count1", "i:7"))).ToMain();
             GameData.Instance.MyMoney = 268;
@@ -122,7 +122,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J06_MergeSwapMoveRemoveAndTheTopLevelStays()
+        public void MergeSwapMoveRemoveAndTheTopLevelStays()
         {
             var save = Board(0, 1, 0, (2, "Cell1"), (2, "Cell2"), (5, "Cell3"), (1, "Cell4"), (30, "Cell5"), (1, "Cell6"));
             var s = new Session(save, Returning(("CarMaxLv", "i:30"), ("ChoseCarLv", "i:5"))).ToMain();
@@ -140,7 +140,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J06_ANewTopLevelShowsItsPanelAndTheStand()
+        public void ANewTopLevelShowsItsPanelAndTheStand()
         {
             var s = new Session(Board(0, 1, 0, (4, "Cell1"), (4, "Cell2")), Returning(("CarMaxLv", "i:4"), ("CarPortCount", "i:5"))).ToMain();
             s.Run("drop Canvas/CompoundPanel/Cell1/0 Canvas/CompoundPanel/Cell2/0", "frames 2");
@@ -155,7 +155,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J07_SlotsOpenWithTheTopLevelAndTheNewSlotPanelPays()
+        public void SlotsOpenWithTheTopLevelAndTheNewSlotPanelPays()
         {
             var s = new Session(Board(3, 1, 0, (2, "Cell1"), (2, "Cell2")), Returning(("CarMaxLv", "i:2"), ("CarPortCount", "i:3"))).ToMain();
             s.Run("drop Canvas/CompoundPanel/Cell1/0 Canvas/CompoundPanel/Cell2/0", "frames 2");
@@ -170,7 +170,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J08_AFullXpBarOpensTheLevelUpPanelAndPays()
+        public void AFullXpBarOpensTheLevelUpPanelAndPays()
         {
             var s = new Session(Board(0, 1, 29, (1, "Cell1"), (1, "Cell2")), Returning(("NowMoney", "f:0"))).ToMain();
             s.Run("drop Canvas/CompoundPanel/Cell1/0 Canvas/CompoundPanel/Cell2/0", "frames 2");
@@ -196,7 +196,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J09_FreeUpgradePaidWithDiamondsOrDeclined()
+        public void FreeUpgradePaidWithDiamondsOrDeclined()
         {
             var s = new Session(null, Returning(("CarMaxLv", "i:9"), ("CarPortCount", "i:10"), ("NowMoney", "f:100000"), ("Diam", "i:50"))).ToMain();
             RollUpgrade();
@@ -225,7 +225,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J10_FreeDropsEveryTwentySecondsWhileThereIsRoom()
+        public void FreeDropsEveryTwentySecondsWhileThereIsRoom()
         {
             var s = new Session(null, Returning(("CarMaxLv", "i:6"), ("CarPortCount", "i:7"))).ToMain();
             s.Run("frames 1150");
@@ -238,7 +238,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J11_TheAirdropFliesByAndItsPanelPaysFiveDiamonds()
+        public void TheAirdropFliesByAndItsPanelPaysFiveDiamonds()
         {
             var s = new Session(null, Returning(("Diam", "i:5"))).ToMain();
             s.Run("frames 1790");
@@ -262,7 +262,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J12_TheWheelTurnsAndGrantsOneOfSixPrizes()
+        public void TheWheelTurnsAndGrantsOneOfSixPrizes()
         {
             var s = new Session(null, Returning(("Diam", "i:10"))).ToMain();
             s.Run("click Canvas/LuckBtn", "click Canvas/LuckRotaPanel/SpinBtn");
@@ -281,7 +281,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J12_FreeSpinsCountDownForEightHoursThenRefill()
+        public void FreeSpinsCountDownForEightHoursThenRefill()
         {
             var s = new Session(null, Returning(("FreeCount", "f:0"), ("RotaOver", "s:" + DateTime.Now.AddHours(-3)))).ToMain();
             s.Run("click Canvas/LuckBtn", "frames 1");
@@ -292,7 +292,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J13_SpeedUpForFiveDiamondsUpTo1500Seconds()
+        public void SpeedUpForFiveDiamondsUpTo1500Seconds()
         {
             var s = new Session(null, Returning(("Diam", "i:10"))).ToMain();
             s.Run("click Canvas/SpeedBtn", "click Canvas/SpeedUpPanel/DiamondBtn");
@@ -307,7 +307,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J14_SignInOnceADay()
+        public void SignInOnceADay()
         {
             var s = new Session().ToMain();
             Assert.True(Shown("Canvas/SetPanel/SevenDayBtn/SmallDot"));
@@ -332,7 +332,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J15_AFullTaskIsClaimedOnceAndTasksResetOnANewDay()
+        public void AFullTaskIsClaimedOnceAndTasksResetOnANewDay()
         {
             var s = new Session(null, Returning(("Today_GeuFastmoneyCount", "i:3"), ("Today_ReLiveCount", "f:1"))).ToMain();
             Assert.Equal(1f / 3, Session.At<Slider>("Canvas/RaskPanel/List/Task1/Content/Slider").value, 3);
@@ -352,7 +352,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J16_OfflineEarningsOnANewDayCappedAtThirtyMinutes()
+        public void OfflineEarningsOnANewDayCappedAtThirtyMinutes()
         {
             var save = Board(100, 0, 1, 0, (5, "Cell1"));
             var s = new Session(save, Returning(("CarMaxLv", "i:5"), ("CarPortCount", "i:6"), ("Today", "i:" + DateTime.Now.AddDays(-1).Day),
@@ -370,7 +370,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J17_ChooseACarFromTheListAndTurnTheStand()
+        public void ChooseACarFromTheListAndTurnTheStand()
         {
             var s = new Session(null, Returning(("CarMaxLv", "i:5"), ("CarPortCount", "i:6"))).ToMain();
             s.Run("click Canvas/ChangeCarBtn");
@@ -387,7 +387,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J18_SettingsSlideSoundIsRememberedAndTheBackKeyAsks()
+        public void SettingsSlideSoundIsRememberedAndTheBackKeyAsks()
         {
             var s = new Session().ToMain();
             float x = At("Canvas/SetPanel").transform.localPosition.x;
@@ -412,7 +412,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J19_TheBoardAndCountersSurviveARestart()
+        public void TheBoardAndCountersSurviveARestart()
         {
             var s = new Session(Board(7, 2, 10, (3, "Cell2"), (1, "Cell4")), Returning(("CarMaxLv", "i:3"), ("CarPortCount", "i:4"), ("NowMoney", "f:500"))).ToMain();
             s.Run("drop Canvas/CompoundPanel/Cell4/0 Canvas/CompoundPanel/Cell1", "frames 1");
@@ -427,7 +427,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J20_TheTestPanelSetsTheNextRaceAndRefusesANonNumber()
+        public void TheTestPanelSetsTheNextRaceAndRefusesANonNumber()
         {
             var s = new Session().ToMain();
             s.Run("click Canvas/SetPanel/TestBtn", "type Canvas/TestPanel/GuanInput 3", "type Canvas/TestPanel/SpeedInput fast", "click Canvas/TestPanel/OkBtn");
@@ -441,7 +441,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J21_StartOpensWaitingBoxesSavesAndLoadsTheRace()
+        public void StartOpensWaitingBoxesSavesAndLoadsTheRace()
         {
             var s = new Session().ToMain();
             s.Run("click Canvas/FastbuyBtn", "click Canvas/StartBtn", "frames 2");

@@ -6,7 +6,7 @@ using static Tests.Session;
 
 namespace Tests
 {
-    /// <summary>The race jobs (J22-J27) and its effects, started from MainScene's start button.</summary>
+    /// <summary>The race jobs and its effects, started from MainScene's start button.</summary>
     public class RaceTests
     {
         /// <summary>Hold and release at the corners of the level-1 road (its guides stop the car at the first two).</summary>
@@ -42,7 +42,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J22_TheLevelsRoadAndTheChosenCarWithItsHandling()
+        public void TheLevelsRoadAndTheChosenCarWithItsHandling()
         {
             var s = Race(16, ("ChoseCarLv", "i:7"), ("CarMaxLv", "i:7"), ("CarPortCount", "i:8")).Go("frames 1");
             var road = GameController.Instance.WinRoad.root;
@@ -61,7 +61,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J23_CountdownThenHoldingTurnsRightAndReleasingTurnsBack()
+        public void CountdownThenHoldingTurnsRightAndReleasingTurnsBack()
         {
             var s = Race(5);
             Assert.True(Shown("Canvas/TimeImage"));
@@ -89,7 +89,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J24_SnowmenHitAreCountedAndPlayTheirEffect()
+        public void SnowmenHitAreCountedAndPlayTheirEffect()
         {
             var s = Race(1);
             int standing = Object.FindObjectsOfType<Transform>().Count(t => t.CompareTag("Snow1"));
@@ -103,7 +103,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J25_AFallBefore40PercentFailsAndBackGoesHome()
+        public void AFallBefore40PercentFailsAndBackGoesHome()
         {
             var s = Race(5);
             Until(s, () => Shown("Canvas/FailedPanel"));
@@ -125,7 +125,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J25_AFallFrom40PercentOffersARevive()
+        public void AFallFrom40PercentOffersARevive()
         {
             var s = FallAfterTheFirstTurns();
             Assert.True(StartUI.Instance.percent >= 0.4f);
@@ -146,7 +146,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J25_TheReviveTimerRunsOut()
+        public void TheReviveTimerRunsOut()
         {
             var s = FallAfterTheFirstTurns();
             s.Run("frames 205");
@@ -155,7 +155,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J26_TheFinishStopsTheCarAndTheClaimTakesTheDiamondsHome()
+        public void TheFinishStopsTheCarAndTheClaimTakesTheDiamondsHome()
         {
             var s = Race(5);
             s.Run(Level5Win);
@@ -183,7 +183,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J26_ATripleByAdAndTheTenthLevelReported()
+        public void ATripleByAdAndTheTenthLevelReported()
         {
             var s = Race(10);
             Drive(s);
@@ -199,7 +199,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J27_TheFirstLevelGuidesStopTheCarUntilTouchedOrLetGo()
+        public void TheFirstLevelGuidesStopTheCarUntilTouchedOrLetGo()
         {
             var s = Race(1);
             s.Run("frames 322");
@@ -218,7 +218,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J27_ATestSpeedIsTheSpeedTheGuidesGiveBack()
+        public void ATestSpeedIsTheSpeedTheGuidesGiveBack()
         {
             var s = new Session().ToMain().Go("click Canvas/SetPanel/TestBtn", "type Canvas/TestPanel/GuanInput 1", "type Canvas/TestPanel/SpeedInput 19",
                 "click Canvas/TestPanel/OkBtn", "click Canvas/StartBtn", "frames 330", "hold");
@@ -226,7 +226,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J30_RaceMusicByLevelTilingAndSelfDestroyingEffects()
+        public void RaceMusicByLevelTilingAndSelfDestroyingEffects()
         {
             var s = Race(2).Go("frames 1");
             Assert.Equal("race1", StartUI.Instance.Source.clip.name);
