@@ -14,7 +14,6 @@ public class PlayerMove : MonoBehaviour
     public float a;
     public float b;
 
-    float temp;
     public float Index;
     public GameObject mine;
 
@@ -112,14 +111,14 @@ public class PlayerMove : MonoBehaviour
         {
             Physics.gravity = new Vector3(0, -3f, 0);
         }
-        RaycastHit hitnew;
-        Vector3 direction4 = rayPos.TransformDirection(Vector3.down);
-        if (Physics.Raycast(rayPos.position, direction4, out hitnew, rayDes, Mask))
+        RaycastHit roadHit;
+        Vector3 roadDirection = rayPos.TransformDirection(Vector3.down);
+        if (Physics.Raycast(rayPos.position, roadDirection, out roadHit, rayDes, Mask))
         {
             // The current road is only recorded while the car is not on an UpRoad section.
             if (!upRoad.IsUp)
             {
-                GameController.Instance.CarPos_Road = hitnew.collider.gameObject;
+                GameController.Instance.CarPos_Road = roadHit.collider.gameObject;
             }
         }
     }
@@ -334,9 +333,9 @@ public class PlayerMove : MonoBehaviour
     /// <summary>
     /// An argument of 1 turns on child 2; any other value turns on child 3.
     /// </summary>
-    public void OpenOneSideEffect(int temp)
+    public void OpenOneSideEffect(int side)
     {
-        if (temp == 1)
+        if (side == 1)
         {
             this.transform.GetChild(2).gameObject.SetActive(true);
         }
