@@ -247,7 +247,7 @@ public class GameData : MonoBehaviour
 
     bool offLineShown;
     float time;
-    float time2;
+    float boostTime;
     public bool IsSpawnJumpText;//动画是否在播放，挨个播放很丑
     private void Update()
     {
@@ -283,11 +283,11 @@ public class GameData : MonoBehaviour
             JiaSuTime = 1;
             jiasuTemp = 2;
 
-            time2 += Time.deltaTime;
-            if (time2 >= 1)
+            boostTime += Time.deltaTime;
+            if (boostTime >= 1)
             {
                 JiaSuLongTime--;
-                time2 = 0;
+                boostTime = 0;
             }
         }
         else
