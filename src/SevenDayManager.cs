@@ -38,7 +38,7 @@ public class SevenDayManager : MonoBehaviour
         SignInButtonManager();
         if(PlayerPrefs.HasKey("SingIntime"))
         {
-            SignIn();
+            IsNewDay();
         }
         GetOfflineTime(System.DateTime.Now - StringToDateTime(PlayerPrefs.GetString("SingIntime")));
     }
@@ -66,7 +66,7 @@ public class SevenDayManager : MonoBehaviour
     /// 判断翻日
     /// </summary>
     /// <returns></returns>
-    private bool SignIn()
+    private bool IsNewDay()
     {
         // Compares day and month only, so any calendar-date change counts as a new day, not a
         // 24-hour gap; the year is ignored.
@@ -186,7 +186,7 @@ public class SevenDayManager : MonoBehaviour
     void SignInButtonManager()
     {
         // After all seven days a new day starts the week again at day 1, as GameData.Start does.
-        if (PlayerPrefs.GetInt("SignIn") >= toggles.Length && SignIn())
+        if (PlayerPrefs.GetInt("SignIn") >= toggles.Length && IsNewDay())
         {
             PlayerPrefs.SetInt("SignIn", 0);
         }
@@ -216,7 +216,7 @@ public class SevenDayManager : MonoBehaviour
         if (PlayerPrefs.HasKey("SignIn"))
         {
             int x = PlayerPrefs.GetInt("SignIn");
-            if (SignIn())
+            if (IsNewDay())
             {
                 // Indexes by the claim count: the next day to claim.
                 toggles[x].interactable = true;
