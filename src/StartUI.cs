@@ -223,8 +223,8 @@ public class StartUI : MonoBehaviour {
         if (x == 0)
         {
 
-            GameData.Instance.DiamondCount += 2 + GameController.Instance.BreakSnowManCount;
             int diam = 2 + GameController.Instance.BreakSnowManCount;
+            GameData.Instance.DiamondCount += diam;
             PlayerPrefs.SetInt("Diam", diam);
             StartCor();
         }
@@ -243,8 +243,8 @@ public class StartUI : MonoBehaviour {
     {
         if (result == "True")
         {
-            GameData.Instance.DiamondCount += (2 + GameController.Instance.BreakSnowManCount) * 3;
             int diam = (2 + GameController.Instance.BreakSnowManCount) * 3;
+            GameData.Instance.DiamondCount += diam;
             PlayerPrefs.SetInt("Diam", diam);
 
             StartCor();
